@@ -99,7 +99,7 @@ namespace ThatOrangeGuy
             if (particleSystem == null)
                 return;
 
-            Vector2 vector = Level.Player.GetMeleeAttackPosition();
+            Level.Player.GetMeleeAttackPosition();
 
             if (Alive)
             {

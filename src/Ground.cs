@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework;
-using SphereCollide;
 
 namespace ThatOrangeGuy
 {

@@ -11,9 +11,7 @@ using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Media;
-using Microsoft.Xna.Framework.Storage;
 using Microsoft.Xna.Framework.Audio;
-using ThatOrangeGuyAndroid;
 
 #endregion
 
@@ -282,7 +280,7 @@ namespace ThatOrangeGuy
             // Load the level and ensure all of the lines are the same length.
             int width;
             List<string> lines = new List<string>();
-            using (StreamReader reader = new StreamReader(Game.Activity.Assets.Open("Content/" + path)))
+            using (StreamReader reader = new StreamReader(TitleContainer.OpenStream("Content/" + path)))
             {
                 string line = reader.ReadLine();
                 width = 0;
