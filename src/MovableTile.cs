@@ -1,0 +1,91 @@
+using System;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+
+namespace ThatOrangeGuy
+{
+    /// <summary>
+    /// A 64x64 platform centred on Position that glides back and forth horizontally, turning after
+    /// Range pixels either side of its start or at a solid tile, and carries the player standing
+    /// on it.
+    /// </summary>
+    class MovableTile
+    {
+        /// <summary>
+        /// Pixels per second.
+        /// </summary>
+        const float Speed = 100f;
+        /// <summary>
+        /// Farthest the platform goes either side of where it was placed: two tiles.
+        /// </summary>
+        const float Range = 128f;
+
+        Texture2D texture;
+        Level level;
+        Vector2 position;
+        float startX;
+        int direction = 1;
+
+        public TileCollision Collision { get; }
+
+        /// <summary>
+        /// Set by the player each frame while he rests on the platform.
+        /// </summary>
+        public bool PlayerIsOn { get; set; }
+
+        public Vector2 Position
+        {
+            get { return position; }
+        }
+
+        /// <summary>
+        /// A 64x64 box centred on Position and raised 1 px, as VanishingTile's.
+        /// </summary>
+        public Rectangle BoundingRectangle
+        {
+            get { return new Rectangle((int)position.X - 32, (int)position.Y - 32 - 1, 64, 64); }
+        }
+
+        public MovableTile(Level level, Vector2 position, TileCollision collision)
+        {
+            this.level = level;
+            this.position = position;
+            startX = position.X;
+            Collision = collision;
+            texture = level.Content.Load<Texture2D>("Tiles/Platform");
+        }
+
+        /// <summary>
+        /// Moves the platform one step, turning instead when the step would leave its range or
+        /// run its leading edge into an impassable tile; a rider moves with it.
+        /// </summary>
+        public void Update(GameTime gameTime)
+        {
+            float step = direction * Speed * (float)gameTime.ElapsedGameTime.TotalSeconds;
+            float newX = position.X + step;
+            int column = (int)Math.Floor((newX + direction * 32) / Tile.Width);
+            int row = (int)Math.Floor(position.Y / Tile.Height);
+            if (Math.Abs(newX - startX) > Range || level.GetCollision(column, row) == TileCollision.Impassable)
+            {
+                direction = -direction;
+                return;
+            }
+            position.X = newX;
+            if (PlayerIsOn)
+            {
+                level.Player.Position += new Vector2(step, 0);
+            }
+        }
+
+        public void Draw(GameTime gameTime, SpriteBatch spriteBatch)
+        {
+            spriteBatch.Draw(texture, position, null, Color.White, 0.0f,
+                new Vector2(texture.Width / 2.0f, texture.Height / 2.0f), 1.0f, SpriteEffects.None, 0.0f);
+        }
+
+        public void Dispose()
+        {
+            texture.Dispose();
+        }
+    }
+}
