@@ -70,10 +70,13 @@ namespace ThatOrangeGuy
                 direction = -direction;
                 return;
             }
+            // The rider moves by the whole pixels the box moved, so he keeps his place on it
+            // though the player's position is rounded each frame.
+            int before = (int)position.X;
             position.X = newX;
             if (PlayerIsOn)
             {
-                level.Player.Position += new Vector2(step, 0);
+                level.Player.Position += new Vector2((int)position.X - before, 0);
             }
         }
 
