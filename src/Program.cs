@@ -7,6 +7,11 @@ namespace ThatOrangeGuy
     {
         static void Main()
         {
+            using (ThatOrangeGuyGame game = new ThatOrangeGuyGame())
+            {
+                VirtualGamePad.Attach(game);
+                game.Run();
+            }
         }
     }
 }
