@@ -51,8 +51,11 @@ namespace PelvaDex
 
             for (int i = 0; i < MaxInputs; i++)
             {
-                bool mirrorsKeyboard = i == 0 && VirtualGamePad.Attached;
-                if ((controllingPlayer ?? (PlayerIndex)i) != (PlayerIndex)i || mirrorsKeyboard)
+                if (controllingPlayer.HasValue && (int)controllingPlayer.Value != i)
+                    continue;
+
+                // The stand-in mirrors the keyboard, which was read above.
+                if (i == 0 && VirtualGamePad.Attached)
                     continue;
 
                 if (CurrentGamePadStates[i].IsButtonDown(button) && lastGamePadStates[i].IsButtonUp(button))
