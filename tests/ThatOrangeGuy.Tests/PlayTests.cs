@@ -100,5 +100,81 @@ namespace ThatOrangeGuy.Tests
             game.WaitFor(() => level.Player.meleeAttack.Alive);
             game.Up("x");
         }
+
+        [Fact]
+        public void ADeadPlayerRespawnsOnAWhenTheSkullTrailReachesTheSpawnPoint()
+        {
+            Level level = PlayStation(OpenMap(0));
+            Vector2 spawn = game.OnGame(() => level.Player.spawnPoint);
+
+            game.OnGame(() => level.Player.Position = new Vector2(47 * Tile.Width + Tile.Width, 11 * Tile.Height));
+            game.WaitFor(() => !level.Player.IsAlive);
+            game.Press("space");
+            game.WaitFor(() => level.Player.IsAlive);
+
+            Assert.Equal(1, level.deathCount);
+            Assert.Equal(spawn, game.OnGame(() => level.Player.Position));
+        }
+
+        [Fact]
+        public void TheExitSavesTheStarsAndOpensTheNextStation()
+        {
+            GameplayScreen screen = OpenMap(0);
+            Level level = PlayStation(screen);
+
+            game.OnGame(() => level.Player.Position = new Vector2(53 * Tile.Width + Tile.Width / 2, 12 * Tile.Height));
+            game.WaitFor(() => level.ReachedExit);
+            game.Press("space");
+            GameplayScreen map = game.Top<GameplayScreen>();
+            game.WaitFor(() => map != screen && map.IsActive);
+            game.Press("Right");
+
+            Assert.Equal(1, game.OnGame(() => Cursor(map)));
+            game.OnGame(() =>
+            {
+                System.Array.Clear(PlayerState.CompletedLevels, 0, 50);
+                PlayerState.LoadData();
+            });
+            Assert.Equal(1, PlayerState.CompletedLevels[0]);
+            Assert.Equal(1, PlayerState.CompletedLevelsNoDeaths[0]);
+            Assert.Equal(0, PlayerState.CompletedLevelsCoins[0]);
+        }
+
+        [Fact]
+        public void PauseResumesGoesToTheMapAndQuitsToTheMainMenu()
+        {
+            GameplayScreen screen = OpenMap(0);
+            PlayStation(screen);
+
+            game.Press("Escape");
+            game.Top<PauseMenuScreen>();
+            game.Press("Return");
+            game.WaitFor(() => screen.IsActive);
+
+            game.Press("Escape");
+            game.Top<PauseMenuScreen>();
+            game.Press("Down");
+            game.Press("Return");
+            GameplayScreen map = game.Top<GameplayScreen>();
+            game.WaitFor(() => map != screen && map.IsActive && GameFixture.Field<bool>(map, "MapSelectScreen"));
+
+            game.Press("Escape");
+            game.Top<PauseMenuScreen>();
+            game.Press("Down");
+            game.Press("Return");
+            game.Top<MainMenuScreen>();
+        }
+
+        [Fact]
+        public void TheTrialLoadsTheTrialLevelFromStationTwelveOn()
+        {
+            GameplayScreen map = OpenMap(12, Enumerable.Range(0, 12).ToArray());
+            Level level = PlayStation(map);
+
+            Assert.Equal(12, level.CurrentLevel);
+            Assert.Equal("Boss", game.OnGame(() => MediaPlayer.Queue.ActiveSong.Name));
+            Assert.Equal("Backgrounds/darkforest", GameFixture.Field<Layer[]>(level, "layers")[0].Textures[0].Name);
+            Assert.True(Guide.IsTrialMode);
+        }
     }
 }
