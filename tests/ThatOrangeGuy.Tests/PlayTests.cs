@@ -176,5 +176,43 @@ namespace ThatOrangeGuy.Tests
             Assert.Equal("Backgrounds/darkforest", GameFixture.Field<Layer[]>(level, "layers")[0].Textures[0].Name);
             Assert.True(Guide.IsTrialMode);
         }
+
+        [Fact]
+        public void CoinsCheckpointsTheRocketTrapsAndEnemiesWork()
+        {
+            Level level = PlayStation(OpenMap(1, 0));
+            game.WaitFor(() => level.Player.isOnGround);
+            int startHp = game.OnGame(() => level.Player.HP);
+
+            StandOn(level, CommonGameObject.coin);
+            game.WaitFor(() => level.coinCount == 1);
+
+            Vector2 spawn = game.OnGame(() => level.Player.spawnPoint);
+            StandOn(level, CommonGameObject.checkpoint);
+            game.WaitFor(() => level.Player.spawnPoint != spawn);
+
+            Enemy walker = game.OnGame(() => level.enemies.First(e => e is Walker5));
+            Vector2 walkerStart = game.OnGame(() => walker.Position);
+            game.WaitFor(() => walker.Position != walkerStart);
+
+            FallingObject spike = game.OnGame(() => level.fallingObjects.First());
+            Vector2 spikeStart = spike.Position;
+            game.OnGame(() => level.Player.Position = new Vector2(spike.Position.X, 11 * Tile.Height + Tile.Height));
+            game.WaitFor(() => spike.Position.Y > spikeStart.Y);
+            game.WaitFor(() => level.Player.HP < startHp);
+
+            StandOn(level, CommonGameObject.rocket);
+            game.WaitFor(() => level.RocketLevel);
+            game.WaitFor(() => !level.RocketLevel, 30);
+        }
+
+        private void StandOn(Level level, CommonGameObject kind)
+        {
+            game.OnGame(() =>
+            {
+                GameObject target = level.CommonObj.First(o => o.CommonGameObjectName == kind && o.Alive);
+                level.Player.Position = new Vector2(target.BoundingBox.Center.X, target.BoundingBox.Bottom - 1);
+            });
+        }
     }
 }
