@@ -26,13 +26,12 @@ namespace ThatOrangeGuy
                 bear.Sprite.CurrentAnimation = PlayerState.StrDefault;
 
                 Vector2 position = level.GetBounds(x, y).GetBottomCenter();
-                // Position is the sprite's centre here, so lifting the tile's bottom-centre by
-                // half the sprite height stands the bear on the tile floor. With the 431-pixel
-                // frame the centre sits about 215 pixels above the floor.
-                bear.Position = position - new Vector2(0, bear.Sprite.Height / 2);
+                // Position is the sprite's top-left corner, so moving the tile's bottom-centre back
+                // by half the width and the whole height stands the bear on the tile floor.
+                bear.Position = position - new Vector2(bear.Sprite.Width / 2, bear.Sprite.Height);
                 // Target starts at the spawn point, so the boss has no pending movement until its
                 // own logic sets a new one.
-                bear.Target = position - new Vector2(0, bear.Sprite.Height / 2);
+                bear.Target = position - new Vector2(bear.Sprite.Width / 2, bear.Sprite.Height);
                 bear.CommonGameObjectName = CommonGameObject.bear;
 
                 return bear;
@@ -49,8 +48,8 @@ namespace ThatOrangeGuy
                 cat.Sprite.CurrentAnimation = PlayerState.StrLeft;
 
                 Vector2 position = level.GetBounds(x, y).GetBottomCenter();
-                cat.Position = position - new Vector2(0, cat.Sprite.Height / 2);
-                cat.Target = position - new Vector2(0, cat.Sprite.Height / 2);
+                cat.Position = position - new Vector2(cat.Sprite.Width / 2, cat.Sprite.Height);
+                cat.Target = position - new Vector2(cat.Sprite.Width / 2, cat.Sprite.Height);
                 cat.CommonGameObjectName = CommonGameObject.cat;
                 return cat;
             }
