@@ -138,6 +138,21 @@ namespace ThatOrangeGuy.Tests
             Assert.Equal(1, PlayerState.CompletedLevels[0]);
             Assert.Equal(1, PlayerState.CompletedLevelsNoDeaths[0]);
             Assert.Equal(0, PlayerState.CompletedLevelsCoins[0]);
+
+            // A second run with a death and three coins earns the coin star and keeps the other.
+            game.Press("Left");
+            level = PlayStation(map);
+            game.OnGame(() =>
+            {
+                level.deathCount = 1;
+                level.coinCount = 3;
+                level.Player.Position = new Vector2(53 * Tile.Width + Tile.Width / 2, 12 * Tile.Height);
+            });
+            game.WaitFor(() => level.ReachedExit);
+            game.Press("space");
+            game.WaitFor(() => game.Screens.LastOrDefault() is GameplayScreen next && next != map && next.IsActive);
+            Assert.Equal(1, PlayerState.CompletedLevelsNoDeaths[0]);
+            Assert.Equal(1, PlayerState.CompletedLevelsCoins[0]);
         }
 
         [Fact]
