@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using ThatOrangeGuyEffects;
 using Xunit;
 
@@ -12,6 +14,65 @@ namespace ThatOrangeGuy.Tests
     [Collection("Game")]
     public class TileTests
     {
+        private readonly GameFixture game;
+
+        public TileTests(GameFixture game)
+        {
+            this.game = game;
+        }
+
+        [Fact]
+        public void ALoopingAnimationStartsAgainAHoldingOneStaysOnItsLastFrameBothStandOnTheirBottomCentre()
+        {
+            Color[] frames = { Color.Red, Color.Lime, Color.Blue, Color.White };
+
+            Color[] seen = game.OnGame(() =>
+            {
+                GraphicsDevice device = game.Game.GraphicsDevice;
+                Texture2D strip = new Texture2D(device, 40, 10);
+                Color[] pixels = new Color[400];
+                for (int i = 0; i < pixels.Length; i++)
+                    pixels[i] = frames[(i % 40) / 10];
+                strip.SetData(pixels);
+
+                Color[] result = new Color[3];
+                int n = 0;
+                foreach (bool looping in new[] { true, false })
+                {
+                    AnimationPlayer player = new AnimationPlayer();
+                    player.PlayAnimation(new Animation(strip, 0.1f, looping));
+                    Color[] target = Render(device, spriteBatch =>
+                        player.Draw(new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(0.45)), spriteBatch, new Vector2(20, 30), SpriteEffects.None));
+                    result[n++] = target[25 * 40 + 20];
+                    if (looping)
+                        result[2] = target[15 * 40 + 20];
+                }
+                strip.Dispose();
+                return result;
+            });
+
+            Assert.Equal(Color.Red, seen[0]);
+            Assert.Equal(Color.White, seen[1]);
+            Assert.Equal(Color.Transparent, seen[2]);
+        }
+
+        private static Color[] Render(GraphicsDevice device, Action<SpriteBatch> draw)
+        {
+            using (RenderTarget2D target = new RenderTarget2D(device, 40, 40))
+            using (SpriteBatch spriteBatch = new SpriteBatch(device))
+            {
+                device.SetRenderTarget(target);
+                device.Clear(Color.Transparent);
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Opaque, SamplerState.PointClamp);
+                draw(spriteBatch);
+                spriteBatch.End();
+                device.SetRenderTarget(null);
+                Color[] pixels = new Color[40 * 40];
+                target.GetData(pixels);
+                return pixels;
+            }
+        }
+
         [Fact]
         public void IntersectionDepthPushesTheFirstRectangleOutAndIsZeroWhenApart()
         {
