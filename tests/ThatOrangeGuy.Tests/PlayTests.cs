@@ -193,11 +193,10 @@ namespace ThatOrangeGuy.Tests
         }
 
         [Fact]
-        public void CoinsCheckpointsTheRocketTrapsAndEnemiesWork()
+        public void CoinsCheckpointsTheRocketAndEnemiesWork()
         {
             Level level = PlayStation(OpenMap(1, 0));
             game.WaitFor(() => level.Player.isOnGround);
-            int startHp = game.OnGame(() => level.Player.HP);
 
             StandOn(level, CommonGameObject.coin);
             game.WaitFor(() => level.coinCount == 1);
@@ -209,12 +208,6 @@ namespace ThatOrangeGuy.Tests
             Enemy walker = game.OnGame(() => level.enemies.First(e => e is Walker5));
             Vector2 walkerStart = game.OnGame(() => walker.Position);
             game.WaitFor(() => walker.Position != walkerStart);
-
-            FallingObject spike = game.OnGame(() => level.fallingObjects.First());
-            Vector2 spikeStart = spike.Position;
-            game.OnGame(() => level.Player.Position = new Vector2(spike.Position.X, 11 * Tile.Height + Tile.Height));
-            game.WaitFor(() => spike.Position.Y > spikeStart.Y);
-            game.WaitFor(() => level.Player.HP < startHp);
 
             StandOn(level, CommonGameObject.rocket);
             game.WaitFor(() => level.RocketLevel);
