@@ -80,7 +80,7 @@ namespace ThatOrangeGuy.Tests
         }
 
         [Fact]
-        public void RunJumpShootAndBurnInALevel()
+        public void RunJumpShootBurnSprintAndShieldInALevel()
         {
             Level level = PlayStation(OpenMap(0));
             game.WaitFor(() => level.Player.isOnGround);
@@ -99,6 +99,13 @@ namespace ThatOrangeGuy.Tests
             game.Down("x");
             game.WaitFor(() => level.Player.meleeAttack.Alive);
             game.Up("x");
+
+            game.Down("s");
+            game.WaitFor(() => level.Player.IsRunningOnEnergy);
+            game.Up("s");
+            game.Down("a");
+            game.WaitFor(() => level.Player.IsInvulOnEnergyOn);
+            game.Up("a");
         }
 
         [Fact]
