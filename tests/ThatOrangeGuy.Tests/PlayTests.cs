@@ -200,7 +200,7 @@ namespace ThatOrangeGuy.Tests
         }
 
         [Fact]
-        public void CoinsCheckpointsTheRocketAndEnemiesWork()
+        public void CoinsCheckpointsEnemiesTheRocketAndTheSheepWork()
         {
             Level level = PlayStation(OpenMap(1, 0));
             game.WaitFor(() => level.Player.isOnGround);
@@ -219,14 +219,21 @@ namespace ThatOrangeGuy.Tests
             StandOn(level, CommonGameObject.rocket);
             game.WaitFor(() => level.RocketLevel);
             game.WaitFor(() => !level.RocketLevel, 30);
+
+            StandOn(level, CommonGameObject.sheep);
+            game.WaitFor(() => level.JumpLevel);
+            game.WaitFor(() => !level.JumpLevel, 30);
         }
 
+        /// <summary>
+        /// Puts the player on the object, no lower than he stands now (some sit in the floor).
+        /// </summary>
         private void StandOn(Level level, CommonGameObject kind)
         {
             game.OnGame(() =>
             {
                 GameObject target = level.CommonObj.First(o => o.CommonGameObjectName == kind && o.Alive);
-                level.Player.Position = new Vector2(target.BoundingBox.Center.X, target.BoundingBox.Bottom - 1);
+                level.Player.Position = new Vector2(target.BoundingBox.Center.X, System.Math.Min(target.BoundingBox.Bottom - 1, level.Player.Position.Y));
             });
         }
     }
