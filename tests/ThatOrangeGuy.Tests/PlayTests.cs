@@ -226,14 +226,14 @@ namespace ThatOrangeGuy.Tests
         }
 
         /// <summary>
-        /// Puts the player on the object, no lower than he stands now (some sit in the floor).
+        /// Puts the player on the object, no lower than the floor of the maps (some sit in it).
         /// </summary>
         private void StandOn(Level level, CommonGameObject kind)
         {
             game.OnGame(() =>
             {
                 GameObject target = level.CommonObj.First(o => o.CommonGameObjectName == kind && o.Alive);
-                level.Player.Position = new Vector2(target.BoundingBox.Center.X, System.Math.Min(target.BoundingBox.Bottom - 1, level.Player.Position.Y));
+                level.Player.Position = new Vector2(target.BoundingBox.Center.X, System.Math.Min(target.BoundingBox.Bottom - 1, 12 * Tile.Height));
             });
         }
     }
