@@ -64,6 +64,28 @@ namespace ThatOrangeGuy.Tests
         }
 
         [Fact]
+        public void OptionsClearErasesTheSavedProgressAndBackReturns()
+        {
+            game.OnGame(() =>
+            {
+                PlayerState.CompletedLevels[5] = 1;
+                PlayerState.SaveData();
+                LoadingScreen.Load(game.ScreenManager, false, null, new MainMenuScreen());
+            });
+            game.Top<MainMenuScreen>();
+            game.Press("Down");
+            game.Press("space");
+            game.Top<OptionsMenuScreen>();
+            game.Press("space");
+            game.OnGame(() => PlayerState.LoadData());
+            Assert.Equal(0, PlayerState.CompletedLevels[5]);
+
+            game.Press("Down");
+            game.Press("space");
+            game.Top<MainMenuScreen>();
+        }
+
+        [Fact]
         public void TheCursorMovesOnlyPastBeatenStationsAndALoadsTheStation()
         {
             GameplayScreen map = OpenMap(0);
