@@ -131,6 +131,19 @@ namespace ThatOrangeGuy.Tests
         }
 
         [Fact]
+        public void TheRightStickLooksUpAndDownInALevelTallerThanTheScreen()
+        {
+            Level level = PlayStation(OpenMap(2, 0, 1));
+            game.OnGame(() => level.Player.Position = new Vector2(7 * Tile.Width, 14 * Tile.Height));
+            game.WaitFor(() => level.Player.isOnGround);
+            float cameraY = game.OnGame(() => level.cameraPositionYAxis);
+
+            game.Down("k");
+            game.WaitFor(() => level.cameraPositionYAxis < cameraY - 64);
+            game.Up("k");
+        }
+
+        [Fact]
         public void ADeadPlayerRespawnsOnAWhenTheSkullTrailReachesTheSpawnPoint()
         {
             Level level = PlayStation(OpenMap(0));
