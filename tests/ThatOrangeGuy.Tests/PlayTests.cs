@@ -136,10 +136,12 @@ namespace ThatOrangeGuy.Tests
             Level level = PlayStation(OpenMap(2, 0, 1));
             game.OnGame(() => level.Player.Position = new Vector2(7 * Tile.Width, 14 * Tile.Height));
             game.WaitFor(() => level.Player.isOnGround);
-            float cameraY = game.OnGame(() => level.cameraPositionYAxis);
 
+            game.Down("i");
+            game.WaitFor(() => level.cameraPositionYAxis >= 192);
+            game.Up("i");
             game.Down("k");
-            game.WaitFor(() => level.cameraPositionYAxis < cameraY - 64);
+            game.WaitFor(() => level.cameraPositionYAxis <= 64);
             game.Up("k");
         }
 
