@@ -134,8 +134,10 @@ namespace ThatOrangeGuy.Tests
         public void TheRightStickLooksUpAndDownInALevelTallerThanTheScreen()
         {
             Level level = PlayStation(OpenMap(2, 0, 1));
-            game.OnGame(() => level.Player.Position = new Vector2(7 * Tile.Width, 14 * Tile.Height));
-            game.WaitFor(() => level.Player.isOnGround);
+            game.WaitFor(() => level.cameraPositionYAxis > 0);
+            // Dropped from a tile above, so the player lands on the platform from above.
+            game.OnGame(() => level.Player.Position = new Vector2(7 * Tile.Width, 13 * Tile.Height));
+            game.WaitFor(() => level.Player.isOnGround && level.Player.Position.Y == 14 * Tile.Height);
 
             game.Down("i");
             game.WaitFor(() => level.cameraPositionYAxis >= 192);
