@@ -17,12 +17,12 @@ namespace ThatOrangeGuy
         /// <summary>
         /// The texture drawn for this cell, or null for an empty cell.
         /// </summary>
-        public Texture2D Texture { get; private set; }
+        public Texture2D Texture { get; }
 
         /// <summary>
         /// How the player, enemies and shots collide with this cell.
         /// </summary>
-        public TileCollision Collision { get; private set; }
+        public TileCollision Collision { get; }
 
         public Tile(Texture2D texture, TileCollision collision)
         {
@@ -31,11 +31,10 @@ namespace ThatOrangeGuy
         }
 
         /// <summary>
-        /// Lets go of the texture; the level's ContentManager owns and unloads it.
+        /// Nothing to release: the level's ContentManager owns and unloads the texture.
         /// </summary>
         public void Dispose()
         {
-            Texture = null;
         }
     }
 }
