@@ -119,10 +119,10 @@ namespace ThatOrangeGuy
                 spring.Sprite.CurrentAnimation = PlayerState.StrDefault;
 
                 Vector2 position = level.GetBounds(x, y).GetBottomCenter();
-                // Subtracting half the width and nearly the full height suggests Position is the
-                // top-left corner here. The 10-pixel lift means the 74-pixel spring sinks 64
-                // pixels above the floor, slightly overlapping it.
-                spring.Position = position - new Vector2(spring.Sprite.Width / 2, 10);
+                // Position is the top-left corner, so subtracting half the width and nearly the
+                // full height stands the 74-pixel spring on the floor, its bottom 10 pixels
+                // overlapping the floor tile.
+                spring.Position = position - new Vector2(spring.Sprite.Width / 2, spring.Sprite.Height - 10);
 
                 return spring;
             }

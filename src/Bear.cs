@@ -3,8 +3,8 @@ using Microsoft.Xna.Framework.Graphics;
 namespace ThatOrangeGuy
 {
     /// <summary>
-    /// The bear boss: a large, tough foe that hurts on contact. Its sheet and animation are set
-    /// by AltObj.AddBoss.
+    /// The bear boss: a large, tough foe that hurts on contact and shoots at the player. Its
+    /// sheet and animation are set by AltObj.AddBoss.
     /// </summary>
     class Bear : Boss
     {
@@ -16,7 +16,7 @@ namespace ThatOrangeGuy
             MaxHp = 200;
             IsChangingStates = false;
             IsFollowingPath = false;
-            IsShooting = false;
+            IsShooting = true;
         }
     }
 }

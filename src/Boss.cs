@@ -98,8 +98,8 @@ namespace ThatOrangeGuy
         }
 
         /// <summary>
-        /// Fires one bullet from the middle of the sprite toward the player's side, if IsShooting
-        /// and a bullet is free.
+        /// Fires one bullet from the middle of the sprite at the middle of the player's hit box,
+        /// if IsShooting and a bullet is free.
         /// </summary>
         public virtual void FireWeapon()
         {
@@ -108,14 +108,14 @@ namespace ThatOrangeGuy
                 return;
             }
             Vector2 centre = Position + new Vector2(Sprite.Width / 2, Sprite.Height / 2);
-            float side = level.Player.Position.X > centre.X ? 1 : -1;
+            Vector2 aim = Vector2.Normalize(level.Player.HitBox.Center.ToVector2() - centre);
             for (int i = 0; i < maxBullets; i++)
             {
                 if (!bullets[i].Alive)
                 {
                     bullets[i].Alive = true;
                     bullets[i].Position = centre;
-                    bullets[i].Target = new Vector2(side, 0) * bulletSpeed;
+                    bullets[i].Target = aim * bulletSpeed;
                     PlayerState.PlaySound(SoundList.bullet);
                     break;
                 }

@@ -3,8 +3,8 @@ using Microsoft.Xna.Framework.Graphics;
 namespace ThatOrangeGuy
 {
     /// <summary>
-    /// The spinning cat boss: hurts on contact. AltObj.AddBoss gives it left and right
-    /// animations that hand over to each other.
+    /// The spinning cat boss: hurts on contact and shoots at the player. AltObj.AddBoss gives it
+    /// left and right animations that hand over to each other.
     /// </summary>
     class CatBoss : Boss
     {
@@ -16,7 +16,7 @@ namespace ThatOrangeGuy
             MaxHp = 120;
             IsChangingStates = false;
             IsFollowingPath = false;
-            IsShooting = false;
+            IsShooting = true;
         }
     }
 }

@@ -166,7 +166,7 @@ namespace ThatOrangeGuy
 
         /// <summary>
         /// Unlike LookupTile, this never returns null. Empty cells still produce a name such as
-        /// "Jungle/tile.".
+        /// "Jungle/tile0".
         /// </summary>
         public static string GetTile(int levelIndex, int x, int y)
         {
@@ -303,22 +303,22 @@ namespace ThatOrangeGuy
                                     {
                                         // Only an empty cell is replaced, so an edge marker
                                         // already written above is kept.
-                                        if (PlayerState.tilechars[x, y - 1] == '.')
+                                        if (PlayerState.tilechars[x, y - 1] == '0')
                                             PlayerState.tilechars[x, y - 1] = 'A';
                                     }
                                     else if (index >= 2 && index <= 4)
                                     {
-                                        if (PlayerState.tilechars[x, y - 1] == '.')
+                                        if (PlayerState.tilechars[x, y - 1] == '0')
                                             PlayerState.tilechars[x, y - 1] = 'B';
                                     }
                                     else if (index >= 5 && index <= 7)
                                     {
-                                        if (PlayerState.tilechars[x, y - 1] == '.')
+                                        if (PlayerState.tilechars[x, y - 1] == '0')
                                             PlayerState.tilechars[x, y - 1] = 'C';
                                     }
                                     else if (index >= 8 && index <= 9)
                                     {
-                                        if (PlayerState.tilechars[x, y - 1] == '.')
+                                        if (PlayerState.tilechars[x, y - 1] == '0')
                                             PlayerState.tilechars[x, y - 1] = 'D';
                                     }
                             }

@@ -4,8 +4,8 @@ using Microsoft.Xna.Framework.Graphics;
 namespace ThatOrangeGuy
 {
     /// <summary>
-    /// An animated sprite that can walk toward a target point. Position is the top-left corner of
-    /// the current frame, shared with Sprite.
+    /// An animated sprite. Position is the top-left corner of the current frame, shared with
+    /// Sprite.
     /// </summary>
     class MobileSprite
     {
@@ -18,13 +18,12 @@ namespace ThatOrangeGuy
         }
 
         /// <summary>
-        /// Point the sprite moves toward while IsMoving. Shots that move themselves use it as
-        /// their per-frame velocity instead.
+        /// A shot's per-frame velocity; a boss keeps its spawn point here.
         /// </summary>
         public Vector2 Target { get; set; }
 
         /// <summary>
-        /// Pixels moved toward Target per update.
+        /// Pixels moved per update, for objects that move themselves.
         /// </summary>
         public float Speed { get; set; }
 
@@ -44,25 +43,11 @@ namespace ThatOrangeGuy
         }
 
         /// <summary>
-        /// Advances the animation and, while IsMoving, steps Speed pixels toward Target without
-        /// passing it.
+        /// Advances the animation.
         /// </summary>
         public virtual void Update(GameTime gameTime)
         {
             Sprite.Update(gameTime);
-            if (IsMoving)
-            {
-                Vector2 delta = Target - Position;
-                if (delta.Length() <= Speed)
-                {
-                    Position = Target;
-                }
-                else
-                {
-                    delta.Normalize();
-                    Position += delta * Speed;
-                }
-            }
         }
 
         /// <summary>

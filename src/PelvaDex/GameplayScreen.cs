@@ -1242,12 +1242,12 @@ namespace PelvaDex
                 GoRight();
             }
             if ((gamePadState.IsButtonDown(Buttons.DPadUp) && previousGamepadState.IsButtonUp(Buttons.DPadUp)) ||
-                        (gamePadState.ThumbSticks.Left.Y > -0.5 && previousGamepadState.ThumbSticks.Left.Y <= -0.5))
+                        (gamePadState.ThumbSticks.Left.Y < -0.5 && previousGamepadState.ThumbSticks.Left.Y >= -0.5))
             {
                 GoUp();
             }
             if ((gamePadState.IsButtonDown(Buttons.DPadDown) && previousGamepadState.IsButtonUp(Buttons.DPadDown)) ||
-                        (gamePadState.ThumbSticks.Left.Y < 0.5 && previousGamepadState.ThumbSticks.Left.Y >= 0.5))
+                        (gamePadState.ThumbSticks.Left.Y > 0.5 && previousGamepadState.ThumbSticks.Left.Y <= 0.5))
             {
                 GoDown();
             }

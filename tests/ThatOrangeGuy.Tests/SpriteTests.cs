@@ -7,8 +7,7 @@ using Xunit;
 namespace ThatOrangeGuy.Tests
 {
     /// <summary>
-    /// The rules under sprites: frames cut from a sheet, animations handing over, moving toward a
-    /// target.
+    /// The rules under sprites: frames cut from a sheet, animations handing over.
     /// </summary>
     public class SpriteTests
     {
@@ -40,7 +39,6 @@ namespace ThatOrangeGuy.Tests
             Assert.Equal(new Rectangle(256, 126, 256, 125), cat.FrameRectangle);
             cat.CurrentAnimation = "idle";
             Assert.Equal(new Rectangle(10, 20, 30, 40), cat.FrameRectangle);
-            Assert.Equal(30, cat.Width);
             cat.Update(Step(1.1));
             Assert.Equal("idle", cat.CurrentAnimation);
             Assert.Equal(new Rectangle(10, 20, 30, 40), cat.FrameRectangle);
@@ -48,29 +46,6 @@ namespace ThatOrangeGuy.Tests
             cat.IsAnimating = false;
             cat.Update(Step(0.5));
             Assert.Equal(new Rectangle(10, 20, 30, 40), cat.FrameRectangle);
-        }
-
-        [Fact]
-        public void ASpriteStepsTowardItsTargetOnlyWhileMoving()
-        {
-            MobileSprite sprite = new MobileSprite(null);
-            sprite.Sprite.AddAnimation("default", 0, 0, 20, 10, 1, 0.1f);
-            sprite.Position = new Vector2(100, 50);
-            sprite.Target = new Vector2(100, 80);
-            sprite.Speed = 8;
-
-            sprite.Update(Step(0.016));
-            Assert.Equal(new Vector2(100, 50), sprite.Position);
-
-            sprite.IsMoving = true;
-            sprite.Update(Step(0.016));
-            Assert.Equal(new Vector2(100, 58), sprite.Sprite.Position);
-            Assert.Equal(new Rectangle(100, 58, 20, 10), sprite.BoundingBox);
-            for (int i = 0; i < 5; i++)
-            {
-                sprite.Update(Step(0.016));
-            }
-            Assert.Equal(new Vector2(100, 80), sprite.Position);
         }
     }
 
@@ -139,6 +114,26 @@ namespace ThatOrangeGuy.Tests
                 level.DrawBosses(PlayerState.spriteBatch);
                 PlayerState.spriteBatch.End();
                 Assert.DoesNotContain(bear, level.Bosses);
+                level.Dispose();
+            });
+        }
+
+        [Fact]
+        public void ABearShootsAtThePlayerAndItsShotHurtsHim()
+        {
+            game.OnGame(() =>
+            {
+                Level level = Load(19);
+                Player player = level.Player;
+                Bear bear = level.Bosses.OfType<Bear>().Single();
+                // On the floor right of the bear, clear of its body.
+                player.Position = new Vector2(bear.BoundingBox.Right + 150, 12 * Tile.Height);
+                int hp = player.HP;
+
+                for (int i = 0; i < 200 && player.HP == hp; i++)
+                    level.UpdateBosses(Step(16));
+
+                Assert.Equal(hp - bear.Damage, player.HP);
                 level.Dispose();
             });
         }

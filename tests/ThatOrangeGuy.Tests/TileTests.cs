@@ -87,7 +87,7 @@ namespace ThatOrangeGuy.Tests
         }
 
         [Fact]
-        public void GroundScanNamesEdgesAndLadderParts()
+        public void GroundScanNamesEdgesLadderPartsAndDecorations()
         {
             PlayerState.tilemapblocks = new List<string>
             {
@@ -113,6 +113,8 @@ namespace ThatOrangeGuy.Tests
             Assert.Equal("Desert/ladder2", Ground.LookupTile("ladder", 10, 1, 2));
             Assert.Equal("Desert/ladder3", Ground.LookupTile("ladder", 10, 1, 3));
             Assert.Null(Ground.LookupTile("tile", 0, 2, 3));
+            // The seventh top surface, at x 3, has a decoration above it: 'B' for x % 10 of 3.
+            Assert.Equal("Jungle/tileB", Ground.LookupTile("tile", 0, 3, 3));
         }
 
         [Fact]
