@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
 using PelvaDex;
 using Xunit;
 
@@ -22,9 +23,26 @@ namespace ThatOrangeGuy.Tests
 
         internal ThatOrangeGuyGame Game { get; private set; }
 
+        /// <summary>
+        /// The screens of the game's first update, and the beaten stations it had loaded by then.
+        /// </summary>
+        internal Type[] StartScreens { get; private set; }
+        internal int[] StartProgress { get; private set; }
+
         public GameFixture()
         {
+            // An earlier run's progress, saved and gone from memory: the start must load it.
+            PlayerState.EraseData();
+            PlayerState.CompletedLevels[0] = PlayerState.CompletedLevels[1] = 1;
+            PlayerState.SaveData();
+            Array.Clear(PlayerState.CompletedLevels, 0, 50);
+
             ManualResetEventSlim started = new ManualResetEventSlim();
+            actions.Enqueue(() =>
+            {
+                StartScreens = Screens.Select(screen => screen.GetType()).ToArray();
+                StartProgress = (int[])PlayerState.CompletedLevels.Clone();
+            });
             thread = new Thread(() =>
             {
                 Game = new ThatOrangeGuyGame();
@@ -95,29 +113,46 @@ namespace ThatOrangeGuy.Tests
         /// </summary>
         internal void Press(string key, int milliseconds = 150)
         {
-            Xdotool("keydown " + key);
+            Down(key);
             Thread.Sleep(milliseconds);
-            Xdotool("keyup " + key);
-            Thread.Sleep(100);
+            Up(key);
         }
 
         internal void Down(string key)
         {
-            Xdotool("keydown " + key);
+            Send("keydown ", key, true);
         }
 
         internal void Up(string key)
         {
-            Xdotool("keyup " + key);
+            Send("keyup ", key, false);
         }
 
         /// <summary>
-        /// The top screen of the given type, once there is one.
+        /// Sends the key, then waits until the game's keyboard shows it and the controller stand-in
+        /// has moved with it, however slow the frames.
         /// </summary>
-        internal T Top<T>() where T : GameScreen
+        private void Send(string action, string key, bool down)
+        {
+            Keys name = key == "Return" ? Keys.Enter : (Keys)Enum.Parse(typeof(Keys), key, true);
+            GamePadState before = OnGame(() => GamePad.GetState(PlayerIndex.One));
+            Xdotool(action + key);
+            WaitFor(() => Keyboard.GetState().IsKeyDown(name) == down);
+            WaitFor(() =>
+            {
+                GamePadState pad = GamePad.GetState(PlayerIndex.One);
+                return pad.Buttons != before.Buttons || pad.DPad != before.DPad ||
+                       pad.ThumbSticks != before.ThumbSticks || pad.Triggers != before.Triggers;
+            });
+        }
+
+        /// <summary>
+        /// The top screen of the given type other than the one named, once it takes input.
+        /// </summary>
+        internal T Top<T>(GameScreen other = null) where T : GameScreen
         {
             T screen = null;
-            WaitFor(() => (screen = Screens.LastOrDefault() as T) != null);
+            WaitFor(() => (screen = Screens.LastOrDefault() as T) != null && screen != other && screen.IsActive);
             return screen;
         }
 

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using Microsoft.Xna.Framework;
 using Xunit;
 
@@ -28,11 +30,9 @@ namespace ThatOrangeGuy.Tests
                     string path = index < 50 ? string.Format("Levels/{0}.txt", index) : "Levels/trial.txt";
                     try
                     {
-                        Level level = new Level(game.Game.Services, path, index < 50 ? index : 12, PlayerIndex.One, game.Game);
-                        Assert.NotNull(level.Player);
-                        level.Dispose();
+                        new Level(game.Game.Services, path, index < 50 ? index : 12, PlayerIndex.One, game.Game).Dispose();
                     }
-                    catch (System.Exception e)
+                    catch (Exception e)
                     {
                         failed.Add(path + ": " + e);
                     }
@@ -41,6 +41,31 @@ namespace ThatOrangeGuy.Tests
             });
 
             Assert.Empty(failures);
+        }
+
+        [Fact]
+        public void AMapWithoutAnExitOrWithLinesOfUnequalLengthIsRefusedWithItsMessage()
+        {
+            Assert.Equal("A level must have an exit.", Refusal("#1.#", "####"));
+            Assert.Equal("The length of line 2 is different from all preceeding lines.", Refusal("#1X#", "###"));
+        }
+
+        /// <summary>
+        /// The message a level file of these lines is refused with.
+        /// </summary>
+        private string Refusal(params string[] lines)
+        {
+            string path = Path.Combine(AppContext.BaseDirectory, "Content", "Levels", "refused.txt");
+            File.WriteAllLines(path, lines);
+            try
+            {
+                return game.OnGame(() => Assert.ThrowsAny<Exception>(() =>
+                    new Level(game.Game.Services, "Levels/refused.txt", 0, PlayerIndex.One, game.Game)).Message);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
         }
     }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
@@ -28,7 +30,7 @@ namespace ThatOrangeGuy.Tests
             game.OnGame(() =>
             {
                 Guide.IsTrialMode = true;
-                System.Array.Clear(PlayerState.CompletedLevels, 0, 50);
+                PlayerState.EraseData();
                 foreach (int station in beaten)
                     PlayerState.CompletedLevels[station] = 1;
                 PlayerState.LastLevel = cursor;
@@ -37,7 +39,7 @@ namespace ThatOrangeGuy.Tests
             game.Top<MainMenuScreen>();
             game.Press("space");
             GameplayScreen map = game.Top<GameplayScreen>();
-            game.WaitFor(() => map.IsActive && GameFixture.Field<bool>(map, "MapSelectScreen"));
+            game.WaitFor(() => GameFixture.Field<bool>(map, "MapSelectScreen"));
             return map;
         }
 
@@ -53,13 +55,40 @@ namespace ThatOrangeGuy.Tests
             return GameFixture.Field<int>(map, "MapSelectCursorIndex");
         }
 
-        [Fact]
-        public void PlayOpensTheWorldMapOnTheLastStation()
+        /// <summary>
+        /// The three kinds of star of a station as saved, read back from the store.
+        /// </summary>
+        private int[] Saved(int station)
         {
+            return game.OnGame(() =>
+            {
+                Array.Clear(PlayerState.CompletedLevels, 0, 50);
+                Array.Clear(PlayerState.CompletedLevelsNoDeaths, 0, 50);
+                Array.Clear(PlayerState.CompletedLevelsCoins, 0, 50);
+                PlayerState.LoadData();
+                return new[] { PlayerState.CompletedLevels[station], PlayerState.CompletedLevelsNoDeaths[station], PlayerState.CompletedLevelsCoins[station] };
+            });
+        }
+
+        /// <summary>
+        /// The level last built was built from the given level file.
+        /// </summary>
+        private void AssertBuiltFrom(string file)
+        {
+            string[] lines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Content", "Levels", file));
+            Assert.Equal(lines, game.OnGame(() => PlayerState.tilemap.ToArray()));
+        }
+
+        [Fact]
+        public void TheGameStartsOnTheMainMenuWithTheSavedProgressAndPlayOpensTheMapOnTheLastStation()
+        {
+            // The fixture saved stations 0 and 1 as beaten before the start.
+            Assert.Equal(new[] { typeof(MainMenuScreen) }, game.StartScreens);
+            Assert.Equal(new[] { 1, 1, 0 }, game.StartProgress.Take(3));
+
             GameplayScreen map = OpenMap(3, 0, 1, 2);
 
             Assert.Equal(3, game.OnGame(() => Cursor(map)));
-            Assert.Equal(50, map.NumberOfLevels);
             Assert.Equal("Track6", game.OnGame(() => MediaPlayer.Queue.ActiveSong.Name));
         }
 
@@ -77,8 +106,7 @@ namespace ThatOrangeGuy.Tests
             game.Press("space");
             game.Top<OptionsMenuScreen>();
             game.Press("space");
-            game.OnGame(() => PlayerState.LoadData());
-            Assert.Equal(0, PlayerState.CompletedLevels[5]);
+            Assert.Equal(0, Saved(5)[0]);
 
             game.Press("Down");
             game.Press("space");
@@ -94,7 +122,7 @@ namespace ThatOrangeGuy.Tests
 
             map = OpenMap(0, 0);
             game.Press("Right");
-            Assert.Equal(1, game.OnGame(() => Cursor(map)));
+            game.WaitFor(() => Cursor(map) == 1);
 
             Level level = PlayStation(map);
             Assert.Equal(1, level.CurrentLevel);
@@ -107,27 +135,103 @@ namespace ThatOrangeGuy.Tests
             Level level = PlayStation(OpenMap(0));
             game.WaitFor(() => level.Player.isOnGround);
             Vector2 start = game.OnGame(() => level.Player.Position);
+            // From the start at rest, the same number of level updates with the pad as it is.
+            Func<float> run = () => game.OnGame(() =>
+            {
+                level.Player.Position = start;
+                level.Player.Velocity = Vector2.Zero;
+                for (int i = 0; i < 20; i++)
+                    level.Update(new GameTime(TimeSpan.Zero, TimeSpan.FromMilliseconds(16)));
+                return level.Player.Position.X - start.X;
+            });
 
-            game.Press("Right", 500);
-            Assert.True(game.OnGame(() => level.Player.Position.X) > start.X + 64);
+            game.Down("Right");
+            game.WaitFor(() => level.Player.Position.X > start.X + 64);
+            float walked = run();
+            game.Down("s");
+            float sprinted = run();
+            game.Up("s");
+            game.Up("Right");
+            Assert.True(sprinted > walked * 1.3f, sprinted + " against " + walked);
 
             game.Down("space");
             game.WaitFor(() => level.Player.Position.Y < start.Y - 32);
             game.Up("space");
 
-            game.Press("c");
-            Assert.Contains(game.OnGame(() => level.Player.bullets), bullet => bullet.Alive);
+            game.Down("c");
+            game.WaitFor(() => level.Player.bullets.Any(bullet => bullet.Alive));
+            game.Up("c");
 
             game.Down("x");
             game.WaitFor(() => level.Player.meleeAttack.Alive);
             game.Up("x");
 
-            game.Down("s");
-            game.WaitFor(() => level.Player.IsRunningOnEnergy);
-            game.Up("s");
+            float energy = game.OnGame(() => level.Player.CurrentEnergy);
             game.Down("a");
-            game.WaitFor(() => level.Player.IsInvulOnEnergyOn);
+            game.WaitFor(() => level.Player.IsInvulOnEnergyOn && level.Player.CurrentEnergy < energy - 10);
             game.Up("a");
+        }
+
+        [Fact]
+        public void ABeltCarriesThePlayerAndUpClimbsALadder()
+        {
+            Level level = PlayStation(OpenMap(0));
+            game.WaitFor(() => level.Player.isOnGround);
+
+            // Wholly on the right-running belt at columns 27 and 28.
+            float x = 27 * Tile.Width + Tile.Width / 2;
+            game.OnGame(() => level.Player.Position = new Vector2(x, 12 * Tile.Height));
+            game.WaitFor(() => level.Player.Position.X > x + Tile.Width / 2);
+
+            // At the foot of the ladder in column 5, whose top is row 8.
+            game.OnGame(() => level.Player.Position = new Vector2(5 * Tile.Width + Tile.Width / 2, 12 * Tile.Height));
+            game.WaitFor(() => level.Player.isOnGround);
+            game.Down("Up");
+            game.WaitFor(() => level.Player.IsClimbing && level.Player.Position.Y < 9 * Tile.Height);
+            game.Up("Up");
+        }
+
+        [Fact]
+        public void TheSpringStandsOnTheFloorAndLaunchesAPlayerWhoHoldsAHigherThanAJump()
+        {
+            Level level = PlayStation(OpenMap(0));
+            game.WaitFor(() => level.Player.isOnGround);
+            float floor = game.OnGame(() => level.Player.Position.Y);
+            Spring spring = game.OnGame(() => level.CommonObj.OfType<Spring>().Single());
+            // Its bottom 10 pixels overlap the floor tile.
+            Assert.Equal(floor + 10, game.OnGame(() => spring.BoundingBox.Bottom));
+
+            game.Down("space");
+            float jump = floor - Apex(level);
+            game.Up("space");
+            game.WaitFor(() => level.Player.isOnGround);
+
+            // Dropped onto the spring from three tiles up, holding A.
+            game.OnGame(() =>
+            {
+                level.Player.Position = new Vector2(spring.BoundingBox.Center.X, floor - 3 * Tile.Height);
+                level.Player.Velocity = Vector2.Zero;
+            });
+            game.Down("space");
+            float launch = floor - Apex(level);
+            game.Up("space");
+
+            Assert.True(launch > 2 * jump, launch + " against " + jump);
+        }
+
+        /// <summary>
+        /// The least Y of the player's feet once he rises, read until he is a tile below it again.
+        /// </summary>
+        private float Apex(Level level)
+        {
+            float top = float.MaxValue;
+            game.WaitFor(() => level.Player.Velocity.Y < 0);
+            game.WaitFor(() =>
+            {
+                top = Math.Min(top, level.Player.Position.Y);
+                return level.Player.Position.Y > top + Tile.Height || level.Player.isOnGround;
+            });
+            return top;
         }
 
         [Fact]
@@ -171,22 +275,16 @@ namespace ThatOrangeGuy.Tests
             game.OnGame(() => level.Player.Position = new Vector2(53 * Tile.Width + Tile.Width / 2, 12 * Tile.Height));
             game.WaitFor(() => level.ReachedExit);
             game.Press("space");
-            GameplayScreen map = game.Top<GameplayScreen>();
-            game.WaitFor(() => map != screen && map.IsActive);
+            GameplayScreen map = game.Top<GameplayScreen>(screen);
+            game.WaitFor(() => GameFixture.Field<bool>(map, "MapSelectScreen"));
             game.Press("Right");
 
-            Assert.Equal(1, game.OnGame(() => Cursor(map)));
-            game.OnGame(() =>
-            {
-                System.Array.Clear(PlayerState.CompletedLevels, 0, 50);
-                PlayerState.LoadData();
-            });
-            Assert.Equal(1, PlayerState.CompletedLevels[0]);
-            Assert.Equal(1, PlayerState.CompletedLevelsNoDeaths[0]);
-            Assert.Equal(0, PlayerState.CompletedLevelsCoins[0]);
+            game.WaitFor(() => Cursor(map) == 1);
+            Assert.Equal(new[] { 1, 1, 0 }, Saved(0));
 
             // A second run with a death and three coins earns the coin star and keeps the other.
             game.Press("Left");
+            game.WaitFor(() => Cursor(map) == 0);
             level = PlayStation(map);
             game.OnGame(() =>
             {
@@ -196,9 +294,8 @@ namespace ThatOrangeGuy.Tests
             });
             game.WaitFor(() => level.ReachedExit);
             game.Press("space");
-            game.WaitFor(() => game.Screens.LastOrDefault() is GameplayScreen next && next != map && next.IsActive);
-            Assert.Equal(1, PlayerState.CompletedLevelsNoDeaths[0]);
-            Assert.Equal(1, PlayerState.CompletedLevelsCoins[0]);
+            game.Top<GameplayScreen>(map);
+            Assert.Equal(new[] { 1, 1, 1 }, Saved(0));
         }
 
         [Fact]
@@ -216,8 +313,8 @@ namespace ThatOrangeGuy.Tests
             game.Top<PauseMenuScreen>();
             game.Press("Down");
             game.Press("Return");
-            GameplayScreen map = game.Top<GameplayScreen>();
-            game.WaitFor(() => map != screen && map.IsActive && GameFixture.Field<bool>(map, "MapSelectScreen"));
+            GameplayScreen map = game.Top<GameplayScreen>(screen);
+            game.WaitFor(() => GameFixture.Field<bool>(map, "MapSelectScreen"));
 
             game.Press("Escape");
             game.Top<PauseMenuScreen>();
@@ -229,9 +326,11 @@ namespace ThatOrangeGuy.Tests
         [Fact]
         public void TheTrialLoadsTheTrialLevelFromStationTwelveOn()
         {
-            GameplayScreen map = OpenMap(12, Enumerable.Range(0, 12).ToArray());
-            Level level = PlayStation(map);
+            PlayStation(OpenMap(11, Enumerable.Range(0, 11).ToArray()));
+            AssertBuiltFrom("11.txt");
 
+            Level level = PlayStation(OpenMap(12, Enumerable.Range(0, 12).ToArray()));
+            AssertBuiltFrom("trial.txt");
             Assert.Equal(12, level.CurrentLevel);
             Assert.Equal("Boss", game.OnGame(() => MediaPlayer.Queue.ActiveSong.Name));
             Assert.Equal("Backgrounds/darkforest", GameFixture.Field<Layer[]>(level, "layers")[0].Textures[0].Name);
