@@ -38,7 +38,15 @@ namespace ThatOrangeGuy.Tests
             });
             game.Top<MainMenuScreen>();
             game.Press("space");
-            GameplayScreen map = game.Top<GameplayScreen>();
+            return Map();
+        }
+
+        /// <summary>
+        /// The gameplay screen on top other than the one named, once it shows the map.
+        /// </summary>
+        private GameplayScreen Map(GameScreen other = null)
+        {
+            GameplayScreen map = game.Top<GameplayScreen>(other);
             game.WaitFor(() => GameFixture.Field<bool>(map, "MapSelectScreen"));
             return map;
         }
@@ -275,8 +283,7 @@ namespace ThatOrangeGuy.Tests
             game.OnGame(() => level.Player.Position = new Vector2(53 * Tile.Width + Tile.Width / 2, 12 * Tile.Height));
             game.WaitFor(() => level.ReachedExit);
             game.Press("space");
-            GameplayScreen map = game.Top<GameplayScreen>(screen);
-            game.WaitFor(() => GameFixture.Field<bool>(map, "MapSelectScreen"));
+            GameplayScreen map = Map(screen);
             game.Press("Right");
 
             game.WaitFor(() => Cursor(map) == 1);
@@ -313,8 +320,7 @@ namespace ThatOrangeGuy.Tests
             game.Top<PauseMenuScreen>();
             game.Press("Down");
             game.Press("Return");
-            GameplayScreen map = game.Top<GameplayScreen>(screen);
-            game.WaitFor(() => GameFixture.Field<bool>(map, "MapSelectScreen"));
+            GameplayScreen map = Map(screen);
 
             game.Press("Escape");
             game.Top<PauseMenuScreen>();
