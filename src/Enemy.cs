@@ -161,6 +161,7 @@ namespace ThatOrangeGuy
             {
                 addParticleSystemEmitter();
                 MoveSpeed *= 1.5f;
+                keepBurningInterval = keepBurningTime;
                 PlayerState.PlaySound(SoundList.lightOnFire);
             }
             isOnFire = true;

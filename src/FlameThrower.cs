@@ -126,15 +126,14 @@ namespace ThatOrangeGuy
                 {
                     particleSystem.goLeft = true;
                     particleSystem.Position = new Vector2(particlePosition.X - Level.cameraPosition, particlePosition.Y - Level.cameraPositionYAxis);
-                    // During fizzle-out the hit box X also has the horizontal camera offset
-                    // subtracted.
-                    BoundingBox = new Rectangle((int)particlePosition.X - flame_reach_width - (int)Level.cameraPosition, ((int)particlePosition.Y), BoundingBox.Width, BoundingBox.Height);
+                    // During fizzle-out the hit box stays in world coordinates, on the flame.
+                    BoundingBox = new Rectangle((int)particlePosition.X - flame_reach_width, ((int)particlePosition.Y), BoundingBox.Width, BoundingBox.Height);
                 }
                 else
                 {
                     particleSystem.goLeft = false;
                     particleSystem.Position = new Vector2(particlePosition.X - Level.cameraPosition, particlePosition.Y - Level.cameraPositionYAxis);
-                    BoundingBox = new Rectangle((int)(particlePosition.X) - (int)Level.cameraPosition, ((int)particlePosition.Y), BoundingBox.Width, BoundingBox.Height);
+                    BoundingBox = new Rectangle((int)(particlePosition.X), ((int)particlePosition.Y), BoundingBox.Width, BoundingBox.Height);
                 }
 
                 TimeToLive -= (float)(gameTime.ElapsedGameTime.TotalMilliseconds);

@@ -770,15 +770,14 @@ namespace ThatOrangeGuy
                         {                            
                             bullet.KillBullet(false);
                             // Removing the object shifts later items down one place. i-- keeps the
-                            // next element from being skipped.
-                            fallingObjects.Remove(obj);
-                            i--;
+                            // next element from being skipped, once, however many hits it takes.
+                            if (fallingObjects.Remove(obj))
+                                i--;
                         }
                     }                    
                 }
-                if (obj.BoundingBox.Intersects(player.meleeAttack.BoundingBox))
+                if (obj.BoundingBox.Intersects(player.meleeAttack.BoundingBox) && fallingObjects.Remove(obj))
                 {
-                    fallingObjects.Remove(obj);
                     AddGfxEffect(new Vector2(obj.Position.X - 10, obj.Position.Y - 5), GfxEffectType.cannonsmoke);                    
                     i--;
                 }

@@ -2191,7 +2191,7 @@ namespace ThatOrangeGuy
                     {
                         Boss e = level.Bosses[z];
 
-                        if (CheckCommonGameObject(e.CommonGameObjectName))
+                        if (e.Alive && CheckCommonGameObject(e.CommonGameObjectName))
                         {
                             if (meleeAttack.BoundingBox.Intersects(e.BoundingBox))
                             {

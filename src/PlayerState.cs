@@ -259,7 +259,7 @@ namespace ThatOrangeGuy
 
         public static void SaveData()
         {
-            IsolatedStorageFile isoStore = IsolatedStorageFile.GetStore(IsolatedStorageScope.User | IsolatedStorageScope.Assembly, null, null);
+            using IsolatedStorageFile isoStore = IsolatedStorageFile.GetStore(IsolatedStorageScope.User | IsolatedStorageScope.Assembly, null, null);
 
             string s = string.Empty;
             for (int n = 0; n < CompletedLevels.Length; n += 1)
@@ -309,7 +309,7 @@ namespace ThatOrangeGuy
 
         public static void LoadData()
         {
-            IsolatedStorageFile isoStore = IsolatedStorageFile.GetStore(IsolatedStorageScope.User | IsolatedStorageScope.Assembly, null, null);
+            using IsolatedStorageFile isoStore = IsolatedStorageFile.GetStore(IsolatedStorageScope.User | IsolatedStorageScope.Assembly, null, null);
 
             if (isoStore.FileExists(SAVEFILE_LEVELS))
             {

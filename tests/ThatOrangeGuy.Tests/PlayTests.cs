@@ -1,8 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 using PelvaDex;
 using Xunit;
@@ -135,6 +137,35 @@ namespace ThatOrangeGuy.Tests
             Level level = PlayStation(map);
             Assert.Equal(1, level.CurrentLevel);
             Assert.Equal("Track1", game.OnGame(() => MediaPlayer.Queue.ActiveSong.Name));
+        }
+
+        [Fact]
+        public void TheLeftStickMovesTheMapCursorWhenPushed()
+        {
+            GameplayScreen map = OpenMap(3, 0, 1, 2, 3);
+            LeftStickY(1);
+            game.WaitFor(() => Cursor(map) == 5);
+            LeftStickY(0);
+            LeftStickY(-1);
+            game.WaitFor(() => Cursor(map) == 3);
+            LeftStickY(0);
+        }
+
+        [DllImport("libSDL2-2.0.so.0")]
+        private static extern IntPtr SDL_JoystickOpen(int deviceIndex);
+
+        [DllImport("libSDL2-2.0.so.0")]
+        private static extern int SDL_JoystickSetVirtualAxis(IntPtr joystick, int axis, short value);
+
+        /// <summary>
+        /// Holds the left stick of the controller stand-in, which the keyboard leaves alone, at the
+        /// given Y as the game reads it (down positive; MonoGame turns SDL's Y axis round), until
+        /// the game sees it.
+        /// </summary>
+        private void LeftStickY(float y)
+        {
+            game.OnGame(() => SDL_JoystickSetVirtualAxis(SDL_JoystickOpen(0), 1, (short)(-y * short.MaxValue)));
+            game.WaitFor(() => Math.Abs(GamePad.GetState(PlayerIndex.One).ThumbSticks.Left.Y - y) < 0.01f);
         }
 
         [Fact]

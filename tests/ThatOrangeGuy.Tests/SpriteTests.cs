@@ -110,6 +110,13 @@ namespace ThatOrangeGuy.Tests
                 bear.HP = player.bulletDamage;
                 shoot();
                 Assert.False(bear.Alive);
+                // A flame on the dead bear hurts it no more.
+                int dead = bear.HP;
+                bear.InvulnerabilityInterval = 0;
+                player.meleeAttack.Alive = true;
+                player.meleeAttack.BoundingBox = bear.BoundingBox;
+                player.HandleMeleeCollisions();
+                Assert.Equal(dead, bear.HP);
                 PlayerState.spriteBatch.Begin();
                 level.DrawBosses(PlayerState.spriteBatch);
                 PlayerState.spriteBatch.End();
@@ -182,6 +189,33 @@ namespace ThatOrangeGuy.Tests
                     level.UpdateFallingObjects(Step(16));
                 Assert.True(spike.Position.Y > start.Y);
                 Assert.Equal(hp - spike.Damage, player.HP);
+
+                // Two shots in one frame take it away once.
+                player.bullets[0].Alive = player.bullets[1].Alive = true;
+                player.bullets[0].Position = player.bullets[1].Position = spike.Position;
+                level.UpdateFallingObjects(Step(16));
+                Assert.Empty(level.fallingObjects);
+                level.Dispose();
+            });
+        }
+
+        [Fact]
+        public void AFizzlingFlameHitsWhereItBurnsWithTheCameraScrolled()
+        {
+            game.OnGame(() =>
+            {
+                Level level = Load(0);
+                FlameThrower flame = level.Player.meleeAttack;
+                // The player has his animation once he has been drawn.
+                level.Draw(Step(16), PlayerState.spriteBatch);
+                level.cameraPosition = 300;
+                flame.startFlamethrower();
+                flame.Update(Step(16));
+                Rectangle burning = flame.BoundingBox;
+
+                flame.stopFlamethrower();
+                flame.Update(Step(16));
+                Assert.Equal(burning, flame.BoundingBox);
                 level.Dispose();
             });
         }
