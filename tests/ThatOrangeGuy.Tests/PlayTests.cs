@@ -242,16 +242,15 @@ namespace ThatOrangeGuy.Tests
 
             game.Down("space");
             float jump = floor - Apex(level);
-            game.Up("space");
             game.WaitFor(() => level.Player.isOnGround);
 
-            // Dropped onto the spring from three tiles up, holding A.
+            // Dropped onto the spring from three tiles up, with A held since the jump, so the
+            // press is in before the contact however slow the frames.
             game.OnGame(() =>
             {
                 level.Player.Position = new Vector2(spring.BoundingBox.Center.X, floor - 3 * Tile.Height);
                 level.Player.Velocity = Vector2.Zero;
             });
-            game.Down("space");
             float launch = floor - Apex(level);
             game.Up("space");
 
