@@ -140,7 +140,7 @@ namespace ThatOrangeGuy
                 bullet.Update(gameTime);
 
                 Rectangle bounds = bullet.BoundingBox;
-                TileCollision collision = level.GetCollision((int)Math.Floor(bounds.Center.X / 64f), (int)Math.Floor(bounds.Center.Y / 64f));
+                TileCollision collision = level.GetCollision((int)Math.Floor((float)bounds.Center.X / Tile.Width), (int)Math.Floor((float)bounds.Center.Y / Tile.Height));
                 if (collision == TileCollision.Impassable || collision == TileCollision.InstantDeath)
                 {
                     bullet.KillBullet(false);

@@ -259,8 +259,8 @@ namespace ThatOrangeGuy
 
                 // Calculate tile position based on the side we are walking towards.
                 float posX = Position.X + localBounds.Width / 2 * (int)direction;
-                int tileX = (int)Math.Floor(posX / 64f) - (int)direction;
-                int tileY = (int)Math.Floor(Position.Y / 64f);
+                int tileX = (int)Math.Floor(posX / Tile.Width) - (int)direction;
+                int tileY = (int)Math.Floor(Position.Y / Tile.Height);
 
                 if (waitTime > 0)
                 {
@@ -718,10 +718,10 @@ namespace ThatOrangeGuy
                     // These are the tile indices spanned by the bullet box. The -1 after Ceiling
                     // keeps a right or bottom edge that lies exactly on a tile boundary out of the
                     // next tile. For example, Right=128 gives tile 1, not 2.
-                    int leftTile = (int)Math.Floor((float)bounds.Left / 64f);
-                    int rightTile = (int)Math.Ceiling(((float)bounds.Right / 64f)) - 1;
-                    int topTile = (int)Math.Floor((float)bounds.Top / 64f);
-                    int bottomTile = (int)Math.Ceiling(((float)bounds.Bottom / 64f)) - 1;
+                    int leftTile = (int)Math.Floor((float)bounds.Left / Tile.Width);
+                    int rightTile = (int)Math.Ceiling(((float)bounds.Right / Tile.Width)) - 1;
+                    int topTile = (int)Math.Floor((float)bounds.Top / Tile.Height);
+                    int bottomTile = (int)Math.Ceiling(((float)bounds.Bottom / Tile.Height)) - 1;
 
                     // For each potentially colliding tile,
                     for (int y = topTile; y <= bottomTile; ++y)

@@ -88,8 +88,8 @@ namespace ThatOrangeGuy {
             // Probes the tile just ahead of the leading edge; with 64 pixel tiles, x = 130 gives
             // tile column 2 before the direction offset.
             float x = Position.X + localBounds.Width / 2 * (int) direction;
-            int tileX = (int) Math.Floor(x / 64) - (int) direction;
-            int tileY = (int) Math.Floor(Position.Y / 64);
+            int tileX = (int) Math.Floor(x / Tile.Width) - (int) direction;
+            int tileY = (int) Math.Floor(Position.Y / Tile.Height);
 
             if (waitTime > 0) {
                 waitTime = Math.Max(0, waitTime - (float) gameTime.ElapsedGameTime.TotalSeconds);

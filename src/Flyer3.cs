@@ -78,8 +78,8 @@ namespace ThatOrangeGuy {
 
             float x = Position.X + localBounds.Width / 2 * (int) direction;
             // Column of the tile ahead of the leading edge, using 64 pixel tiles.
-            int tileX = (int) Math.Floor(x / 64) - (int) direction;
-            int tileY = (int) Math.Floor(Position.Y / 64);
+            int tileX = (int) Math.Floor(x / Tile.Width) - (int) direction;
+            int tileY = (int) Math.Floor(Position.Y / Tile.Height);
 
             if (waitTime > 0) {
                 waitTime = Math.Max(0, waitTime - (float) gameTime.ElapsedGameTime.TotalSeconds);

@@ -43,7 +43,7 @@ namespace ThatOrangeGuy
         /// </summary>
         public Rectangle BoundingRectangle
         {
-            get { return new Rectangle((int)position.X - 32, (int)position.Y - 32 - 1, 64, 64); }
+            get { return new Rectangle((int)position.X - Tile.Center, (int)position.Y - Tile.Center - 1, Tile.Width, Tile.Height); }
         }
 
         public MovableTile(Level level, Vector2 position, TileCollision collision)
@@ -63,7 +63,7 @@ namespace ThatOrangeGuy
         {
             float step = direction * Speed * (float)gameTime.ElapsedGameTime.TotalSeconds;
             float newX = position.X + step;
-            int column = (int)Math.Floor((newX + direction * 32) / Tile.Width);
+            int column = (int)Math.Floor((newX + direction * Tile.Center) / Tile.Width);
             int row = (int)Math.Floor(position.Y / Tile.Height);
             if (Math.Abs(newX - startX) > Range || level.GetCollision(column, row) == TileCollision.Impassable)
             {

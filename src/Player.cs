@@ -702,8 +702,8 @@ namespace ThatOrangeGuy
             int cameraAdjust = 8;
             // Camera limits are the level size in 64 px tiles minus the viewport. For example, 100
             // tiles wide and a 1280 px viewport give 0..5120.
-            float maximumScrollY = (64 * level.Height) - level.game.GraphicsDevice.Viewport.Height;
-            float maximumScrollX = (64 * level.Width) - level.game.GraphicsDevice.Viewport.Width;
+            float maximumScrollY = (Tile.Height * level.Height) - level.game.GraphicsDevice.Viewport.Height;
+            float maximumScrollX = (Tile.Width * level.Width) - level.game.GraphicsDevice.Viewport.Width;
          
 
             float ControllerValue = 0.30f;
@@ -1093,11 +1093,11 @@ namespace ThatOrangeGuy
             // Check X, Y Player Level for level collision
 
             // Calculate the bounds of the rectangle of the body
-            int leftTile = (int)Math.Floor((float)bounds.Left / 64);
+            int leftTile = (int)Math.Floor((float)bounds.Left / Tile.Width);
             // Right and Bottom are exclusive, hence ceil minus one. For example, Right = 128 gives
             // ceil(2) - 1 = tile 1, while Right = 129 also reaches tile 2.
-            int rightTile = (int)Math.Ceiling(((float)bounds.Right / 64)) - 1;
-            int topTile = (int)Math.Floor((float)bounds.Top / 64);
+            int rightTile = (int)Math.Ceiling(((float)bounds.Right / Tile.Width)) - 1;
+            int topTile = (int)Math.Floor((float)bounds.Top / Tile.Height);
 
             // Get the player x, y location for level bound collision check
             // exp. player x, y is (0,0) in bounds - get (0,2) - actual tile bottom left of map
@@ -1105,7 +1105,7 @@ namespace ThatOrangeGuy
             // Calculate bottom of map - by converting pixel into tile = 128 / (64 to 1 tile) = (0,2) - bottom left of map collision
 
 
-            int bottomTile = (int)Math.Ceiling(((float)bounds.Bottom / 64)) - 1;
+            int bottomTile = (int)Math.Ceiling(((float)bounds.Bottom / Tile.Height)) - 1;
 
                     	                   
             // Loop through collision area
@@ -1180,24 +1180,24 @@ namespace ThatOrangeGuy
                                 // Triangles are moved to the tile's pixel corner; the tile size is
                                 // 64. The one-pixel shifts on the bottom ramps overlap
                                 // neighbouring tiles slightly.
-                                leftTriangle.Position = new Vector2((x * 64) - 1, (y * 64) - 1);
+                                leftTriangle.Position = new Vector2((x * Tile.Width) - 1, (y * Tile.Height) - 1);
                                 HandleRampCollision(leftTriangle);
 
                             }
                             else if (collision == TileCollision.RightRamp)
                             {
-                                rightTriangle.Position = new Vector2((x * 64) + 1, (y * 64) - 1);
+                                rightTriangle.Position = new Vector2((x * Tile.Width) + 1, (y * Tile.Height) - 1);
                                 HandleRampCollision(rightTriangle);
                             }
                             else if (collision == TileCollision.LeftTopRamp)
                             {
-                                topLeftTriangle.Position = new Vector2((x * 64), (y * 64));
+                                topLeftTriangle.Position = new Vector2((x * Tile.Width), (y * Tile.Height));
                                 HandleRampCollision(topLeftTriangle);
 
                             }
                             else if (collision == TileCollision.RightTopRamp)
                             {
-                                topRightTriangle.Position = new Vector2((x * 64), (y * 64));
+                                topRightTriangle.Position = new Vector2((x * Tile.Width), (y * Tile.Height));
                                 HandleRampCollision(topRightTriangle);
                             }
 
@@ -1974,10 +1974,10 @@ namespace ThatOrangeGuy
                     
 
                     Rectangle bulletBounds = bullets[i].BoundingBox;
-                    int leftTile = (int)Math.Floor((float)bulletBounds.Left / 64);
-                    int rightTile = (int)Math.Ceiling(((float)bulletBounds.Right / 64)) - 1;
-                    int topTile = (int)Math.Floor((float)bulletBounds.Top / 64);
-                    int bottomTile = (int)Math.Ceiling(((float)bulletBounds.Bottom / 64)) - 1;
+                    int leftTile = (int)Math.Floor((float)bulletBounds.Left / Tile.Width);
+                    int rightTile = (int)Math.Ceiling(((float)bulletBounds.Right / Tile.Width)) - 1;
+                    int topTile = (int)Math.Floor((float)bulletBounds.Top / Tile.Height);
+                    int bottomTile = (int)Math.Ceiling(((float)bulletBounds.Bottom / Tile.Height)) - 1;
 
                     // Loop through collision area
                     for (int y = topTile; y <= bottomTile; ++y)
@@ -2048,10 +2048,10 @@ namespace ThatOrangeGuy
 
 
                     Rectangle bulletBounds = cannons[i].BoundingBox;
-                    int leftTile = (int)Math.Floor((float)bulletBounds.Left / 64);
-                    int rightTile = (int)Math.Ceiling(((float)bulletBounds.Right / 64)) - 1;
-                    int topTile = (int)Math.Floor((float)bulletBounds.Top / 64);
-                    int bottomTile = (int)Math.Ceiling(((float)bulletBounds.Bottom / 64)) - 1;
+                    int leftTile = (int)Math.Floor((float)bulletBounds.Left / Tile.Width);
+                    int rightTile = (int)Math.Ceiling(((float)bulletBounds.Right / Tile.Width)) - 1;
+                    int topTile = (int)Math.Floor((float)bulletBounds.Top / Tile.Height);
+                    int bottomTile = (int)Math.Ceiling(((float)bulletBounds.Bottom / Tile.Height)) - 1;
 
                     // Loop through collision area
                     for (int y = topTile; y <= bottomTile; ++y)
@@ -2265,7 +2265,7 @@ namespace ThatOrangeGuy
         {
             // The ladder check uses the offset of X within its 64 px tile from the tile centre. It
             // must be within 12 px either way, so the climb lines up with the ladder art.
-            int offset = (int)position.X % 64 - Tile.Center;
+            int offset = (int)position.X % Tile.Width - Tile.Center;
             if (Math.Abs(offset) <= LadderAlignment)
                 return true;
             else

@@ -33,10 +33,10 @@ namespace ThatOrangeGuy
                 // A 64x64 box centred on Position and raised 1 px, whatever the texture size:
                 // (100, 200) gives (68, 167, 64, 64).
                 return new Rectangle(
-                    (int)Position.X - 32,
-                    (int)Position.Y - 32 - 1,
-                    64,
-                    64);
+                    (int)Position.X - Tile.Center,
+                    (int)Position.Y - Tile.Center - 1,
+                    Tile.Width,
+                    Tile.Height);
             }
         }
 

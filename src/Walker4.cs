@@ -98,8 +98,8 @@ namespace ThatOrangeGuy
             // Probes the tile just ahead of the leading edge, in 64-pixel tiles. Example: X=200,
             // width 40, facing right gives posX 220 and tileX 3-1=2, so tile 3 is tested.
             float posX = Position.X + localBounds.Width / 2 * (int)direction;
-            int tileX = (int)Math.Floor(posX / 64f) - (int)direction;
-            int tileY = (int)Math.Floor(Position.Y / 64f);
+            int tileX = (int)Math.Floor(posX / Tile.Width) - (int)direction;
+            int tileY = (int)Math.Floor(Position.Y / Tile.Height);
             if (waitTime > 0)
             {
                 waitTime = Math.Max(0.0f, waitTime - (float)gameTime.ElapsedGameTime.TotalSeconds);
