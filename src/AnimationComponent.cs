@@ -121,7 +121,7 @@ namespace ThatOrangeGuy
         {
             if (!this.paused)
             {
-                int elapsed = (int)frameInfo[frameY][frameX];
+                int elapsed = frameInfo[frameY][frameX];
                 // lastGameTime starts at zero, so the first frame advances as soon as total game
                 // time exceeds the delay.
                 if ((gameTime.TotalGameTime - lastGameTime).TotalMilliseconds > elapsed)

@@ -44,7 +44,7 @@ namespace ThatOrangeGuy
                 spriteBatch.Draw(healthEmpty, new Rectangle((int)enemy.Sprite.Position.X, (int)enemy.Sprite.Position.Y - 30, healthEmpty.Width, healthEmpty.Height), Color.White); //background
                 // Filled width scales with Hp/MaxHp, e.g. a 200 px texture at 30 of 120 HP draws
                 // 50 px.
-                spriteBatch.Draw(healthFilled, new Rectangle((int)enemy.Sprite.Position.X, (int)enemy.Sprite.Position.Y - 30, (int)(healthFilled.Width * ((double)Hp / (double)MaxHp)), healthFilled.Height), Color.White);
+                spriteBatch.Draw(healthFilled, new Rectangle((int)enemy.Sprite.Position.X, (int)enemy.Sprite.Position.Y - 30, (int)(healthFilled.Width * ((double)Hp / MaxHp)), healthFilled.Height), Color.White);
             }
         }
 
@@ -56,7 +56,7 @@ namespace ThatOrangeGuy
             if (Interval > 0 && enemy.Alive)
             {
                 spriteBatch.Draw(healthEmpty, new Rectangle((int)enemy.Sprite.Position.X, (int)enemy.Sprite.Position.Y + offsetY, healthEmpty.Width, healthEmpty.Height), Color.White); //background
-                spriteBatch.Draw(healthFilled, new Rectangle((int)enemy.Sprite.Position.X, (int)enemy.Sprite.Position.Y + offsetY, (int)(healthFilled.Width * ((double)Hp / (double)MaxHp)), healthFilled.Height), Color.White);
+                spriteBatch.Draw(healthFilled, new Rectangle((int)enemy.Sprite.Position.X, (int)enemy.Sprite.Position.Y + offsetY, (int)(healthFilled.Width * ((double)Hp / MaxHp)), healthFilled.Height), Color.White);
             }
         }
 

@@ -181,7 +181,7 @@ namespace ThatOrangeGuy
                         newBullet.Alive = true;
                         // If the direction is neither Left nor Right, the bullet is still marked
                         // alive but keeps its old position and target.
-                        if (((object)direction).Equals(FaceDirection.Left))
+                        if (direction.Equals(FaceDirection.Left))
                         {
                             //Offsetted for left.
                             newBullet.Position = new Vector2(Position.X -
@@ -189,7 +189,7 @@ namespace ThatOrangeGuy
                                                         sprite.Animation.FrameHeight / 2 - 30);
                             newBullet.Target = new Vector2(-1, 0) * beamSpeed;
                         }
-                        else if (((object)direction).Equals(FaceDirection.Right))
+                        else if (direction.Equals(FaceDirection.Right))
                         {
                             //Offsetted for right.
                             newBullet.Position = new Vector2(Position.X -

@@ -9,7 +9,7 @@ namespace ThatOrangeGuy {
     /// </summary>
     class Flyer2 : Enemy {
         private float JumpInterval;
-        private float moveDelay = (float) 0.5;
+        private float moveDelay = 0.5f;
 
         public Flyer2(Level level, Vector2 position, string spriteSet) : base(level, position, spriteSet) {
 

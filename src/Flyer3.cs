@@ -9,7 +9,7 @@ namespace ThatOrangeGuy {
     /// </summary>
     class Flyer3 : Enemy {
         private float JumpInterval;
-        private float moveDelay = (float) 0.1;
+        private float moveDelay = 0.1f;
 
         public Flyer3(Level level, Vector2 position, string spriteSet) : base(level, position, spriteSet) {
 

@@ -49,7 +49,7 @@ namespace ThatOrangeGuy
                     // centred on the enemy X: an 80 px texture gives 40 px from X-20 to X+20, one
                     // frame height above the enemy.
                     spriteBatch.Draw(healthEmpty, new Rectangle((int)position.X - healthEmpty.Width / 4, (int)position.Y - enemy.sprite.Animation.FrameHeight, healthEmpty.Width/2, healthEmpty.Height), Color.White); //background
-                    spriteBatch.Draw(healthFilled, new Rectangle((int)position.X - healthFilled.Width / 4, (int)position.Y - enemy.sprite.Animation.FrameHeight, (int)(healthFilled.Width/2 * ((double)Hp / (double)MaxHp)), healthEmpty.Height), Color.White);
+                    spriteBatch.Draw(healthFilled, new Rectangle((int)position.X - healthFilled.Width / 4, (int)position.Y - enemy.sprite.Animation.FrameHeight, (int)(healthFilled.Width/2 * ((double)Hp / MaxHp)), healthEmpty.Height), Color.White);
                 }
             }
         }

@@ -466,7 +466,7 @@ namespace ThatOrangeGuy
                                 {
                                     runDustTimer = runDustTimerInterval;
                                     if (flip.Equals(SpriteEffects.None))
-                                        level.AddGfxEffect(new Vector2((float)BoundingRectangle.Center.X, (float)BoundingRectangle.Bottom - 10), GfxEffectType.dustleft);
+                                        level.AddGfxEffect(new Vector2(BoundingRectangle.Center.X, (float)BoundingRectangle.Bottom - 10), GfxEffectType.dustleft);
                                     else
                                         level.AddGfxEffect(new Vector2((float)BoundingRectangle.Center.X - 40, (float)BoundingRectangle.Bottom - 10), GfxEffectType.dustright);
 

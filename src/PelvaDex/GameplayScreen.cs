@@ -1637,8 +1637,8 @@ namespace PelvaDex
         {
             player.HP = PlayerState.HP;
             player.MaxHP = PlayerState.MaxHP;
-            player.CurrentEnergy = (float)PlayerState.Energy;
-            player.MaxEnergy = (float)PlayerState.MaxEnergy;
+            player.CurrentEnergy = PlayerState.Energy;
+            player.MaxEnergy = PlayerState.MaxEnergy;
         }
 
         private void ReloadCurrentLevel()
@@ -1679,7 +1679,7 @@ namespace PelvaDex
             // positive for the width to be meaningful.
             hudspriteBatch.Draw(progressBar.healthFilled,
                 new Rectangle((int)hudLocation.X + padding, (int)(hudLocation.Y + fTileSize * healthVerticalScale),
-                    (int)(progressBar.healthFilled.Width * horizontalHealthScale * ((double)progressBar.currHp / (double)progressBar.maxHp)), (int)(progressBar.healthFilled.Height * verticalHealthScale)), Color.White);
+                    (int)(progressBar.healthFilled.Width * horizontalHealthScale * ((double)progressBar.currHp / progressBar.maxHp)), (int)(progressBar.healthFilled.Height * verticalHealthScale)), Color.White);
 
             //Draw energy
             hudspriteBatch.Draw(progressBar.energyEmpty,
@@ -1688,7 +1688,7 @@ namespace PelvaDex
             // Same scaling as health, using currEnergy / maxEnergy.
             hudspriteBatch.Draw(progressBar.energyFilled,
                 new Rectangle((int)hudLocation.X + padding, (int)(hudLocation.Y + fTileSize * energyVerticalScale),
-                    (int)(progressBar.energyFilled.Width * horizontalHealthScale * ((double)progressBar.currEnergy / (double)progressBar.maxEnergy)), (int)(progressBar.energyFilled.Height * verticalHealthScale)), Color.White);
+                    (int)(progressBar.energyFilled.Width * horizontalHealthScale * ((double)progressBar.currEnergy / progressBar.maxEnergy)), (int)(progressBar.energyFilled.Height * verticalHealthScale)), Color.White);
 
             // Draw player coins
             Vector2 coins = new Vector2(50 + (int)hudLocation.X + padding + (int)(progressBar.healthEmpty.Width * horizontalHealthScale), (int)(hudLocation.Y + fTileSize * healthVerticalScale));
@@ -1905,14 +1905,14 @@ namespace PelvaDex
                 int startX = ScreenManager.Game.GraphicsDevice.Viewport.TitleSafeArea.X + 10;
                 int startY = ScreenManager.Game.GraphicsDevice.Viewport.TitleSafeArea.Y;
 
-                float screenWidthDiff = (float)ScreenManager.Game.GraphicsDevice.Viewport.TitleSafeArea.Width / (float)this.BackBufferWidth;
-                float screenHeightDiff = (float)ScreenManager.Game.GraphicsDevice.Viewport.TitleSafeArea.Height / (float)this.BackBufferHeight;
+                float screenWidthDiff = (float)ScreenManager.Game.GraphicsDevice.Viewport.TitleSafeArea.Width / this.BackBufferWidth;
+                float screenHeightDiff = (float)ScreenManager.Game.GraphicsDevice.Viewport.TitleSafeArea.Height / this.BackBufferHeight;
 
                 // Station positions are laid out for 1280x720 and scaled to the back buffer. At
                 // 1920x1080 both ratios are 1.5, so station 2's x of 145 becomes 217. The 50x50
                 // icon size is not scaled.
-                screenWidthDiff = (float)this.BackBufferWidth / (float)PlayerState.Original_Width_1280;
-                screenHeightDiff = (float)this.BackBufferHeight / (float)PlayerState.Original_Height_720;
+                screenWidthDiff = (float)this.BackBufferWidth / PlayerState.Original_Width_1280;
+                screenHeightDiff = (float)this.BackBufferHeight / PlayerState.Original_Height_720;
 
                 const int xSize = 50;
                 const int ySize = 50;
