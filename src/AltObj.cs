@@ -249,8 +249,7 @@ namespace ThatOrangeGuy
                 return tutorial;
             }else if(type == ObjType.lockeddor)
             {
-                string filename = "Sprites/lockeddoor";
-                TutorialObj tutorial = new TutorialObj(level, level.Content.Load<Texture2D>(filename));
+                TutorialObj tutorial = new TutorialObj(level, level.Content.Load<Texture2D>("Sprites/lockeddoor"));
                 tutorial.Sprite.AddAnimation(PlayerState.StrDefault, 0, 0, 73, 107, 1, 0.1f);
                 tutorial.Sprite.CurrentAnimation = PlayerState.StrDefault;
 
@@ -278,8 +277,7 @@ namespace ThatOrangeGuy
             }
             else if (type == ObjType.trialendboss)
             {
-                string filename = "Sprites/bosspoundground";
-                TutorialObj tut = new TutorialObj(level, level.Content.Load<Texture2D>(filename));
+                TutorialObj tut = new TutorialObj(level, level.Content.Load<Texture2D>("Sprites/bosspoundground"));
                 // These three three-frame strips chain default, then 2, then 3, and back to
                 // default, forming one nine-frame loop across three rows of 434 pixels each.
                 tut.Sprite.AddAnimation(PlayerState.StrDefault, 0, 0, 677, 434, 3, 0.1f, "2");
@@ -296,8 +294,7 @@ namespace ThatOrangeGuy
             {
                 // This branch always uses tutorial image 10 and leaves tutorialCount unchanged, so
                 // it does not shift the numbering of the other tutorials.
-                string filename = "Tutorial/tutorial10";
-                TutorialObj tut = new TutorialObj(level, level.Content.Load<Texture2D>(filename));
+                TutorialObj tut = new TutorialObj(level, level.Content.Load<Texture2D>("Tutorial/tutorial10"));
                 tut.Sprite.AddAnimation(PlayerState.StrDefault, 0, 0, 300, 232, 1, 0.1f);
                 tut.Sprite.CurrentAnimation = PlayerState.StrDefault;
 

@@ -45,8 +45,7 @@ namespace ThatOrangeGuy
 
         public void ExplodeBullet(Vector2 position)
         {
-            Random r = PlayerState.rand;
-            int rand = r.Next(0, 3);
+            int rand = PlayerState.rand.Next(0, 3);
             if (rand == 0) level.AddGfxEffect(this.Sprite.Position, GfxEffectType.blood1);
             else if (rand == 1) level.AddGfxEffect(this.Sprite.Position, GfxEffectType.blood2);
             else if (rand == 2) level.AddGfxEffect(this.Sprite.Position, GfxEffectType.blood3);

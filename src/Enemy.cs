@@ -459,8 +459,7 @@ namespace ThatOrangeGuy
             // The smoke is centred roughly 100 px up and left of the box centre. One of three
             // smoke styles is picked at random with equal odds.
             IsAlive = false;
-            Random rand = PlayerState.rand;
-            int roll = rand.Next(0,3);
+            int roll = PlayerState.rand.Next(0,3);
             Vector2 position = new Vector2(BoundingRectangle.Center.X - 100, BoundingRectangle.Center.Y - 100);
             if (roll == 0)
                 level.AddGfxEffect(position, GfxEffectType.smoke1);

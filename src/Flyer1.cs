@@ -51,8 +51,7 @@ namespace ThatOrangeGuy
             if (!Alive)
             {
                 PlayerState.enemyDeathSound.Play();
-                Random rand = PlayerState.rand;
-                int roll = rand.Next(0, 3);
+                int roll = PlayerState.rand.Next(0, 3);
 
                 Vector2 position = new Vector2(Position.X - Sprite.Width, Position.Y - Sprite.Height * 2);
                 if (roll == 0)

@@ -112,9 +112,7 @@ namespace ThatOrangeGuy
 
             // x and y must lie within tilechars. The cell is read before any world selection, so
             // out-of-range coordinates throw here.
-            char[,] chars = PlayerState.tilechars;
-
-            char tileChar = chars[x, y];
+            char tileChar = PlayerState.tilechars[x, y];
 
             if (Microsoft.Xna.Framework.GamerServices.Guide.IsTrialMode)
             {

@@ -401,8 +401,7 @@ namespace ThatOrangeGuy
 
         public Tile LoadGroundTile(int x, int y)
         {
-            string groundIdentifier = Ground.GetTile(CurrentLevel, x, y);
-            return LoadTile(groundIdentifier, TileCollision.Impassable);
+            return LoadTile(Ground.GetTile(CurrentLevel, x, y), TileCollision.Impassable);
         }
 
         /// <summary>
@@ -411,10 +410,9 @@ namespace ThatOrangeGuy
         /// </summary>
         public Tile LoadVarietyTile(string baseName, int variationCount, TileCollision collision)
         {
-            int level = CurrentLevel;
             try
             {
-                return LoadTile(baseName + level, collision);
+                return LoadTile(baseName + CurrentLevel, collision);
             }
             catch (Exception)
             {
@@ -1685,8 +1683,7 @@ namespace ThatOrangeGuy
         /// </summary>
         public void BloodifyPlayer()//if player is hit and doesn't die
         {
-            Random rand = PlayerState.rand;
-            int result = rand.Next(0, 3);
+            int result = PlayerState.rand.Next(0, 3);
 
             Vector2 vec = Vector2.Zero;
 
@@ -1909,8 +1906,7 @@ namespace ThatOrangeGuy
             }
             else if (skullTrailTime <= 0)
             {
-                Random rand = PlayerState.rand;
-                int result = rand.Next(0, 3);
+                int result = PlayerState.rand.Next(0, 3);
                 if (result == 0)
                 {
                     AddGfxEffect(player.Position - new Vector2(player.idleAnimation.FrameWidth / 2, player.idleAnimation.FrameHeight / 2), GfxEffectType.blood1);
@@ -1927,8 +1923,7 @@ namespace ThatOrangeGuy
             }
             // Update returns early during respawn, so effects would freeze without this call.
             updateAnimationComponents(gameTime);
-            Vector2 RETURNER = new Vector2(XDIR, YDIR) * returnSpeed;
-            this.Player.Position += RETURNER;
+            this.Player.Position += new Vector2(XDIR, YDIR) * returnSpeed;
             // The level only counts the death and resets the player on exact equality, so the
             // steps above must land on spawnPoint itself.
             if (player.Position == player.spawnPoint)

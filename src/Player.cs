@@ -296,18 +296,15 @@ namespace ThatOrangeGuy
             localBounds = new Rectangle(left, top, width, height);
 
 
-            int bWidth = width;
-            int bHeight = height;
-
             #region Physics
 
             // The box is centred on X and extends upward from Y = 0. This matches Position being
             // the feet centre.
             playerShape = new Shape(new Vector2[] {
-                new Vector2(-bWidth/2, -bHeight),
-                new Vector2(bWidth/2,  -bHeight),
-                new Vector2(bWidth/2,  0),
-                new Vector2(-bWidth/2,  0)
+                new Vector2(-width/2, -height),
+                new Vector2(width/2,  -height),
+                new Vector2(width/2,  0),
+                new Vector2(-width/2,  0)
             
             });
 
@@ -1127,8 +1124,7 @@ namespace ThatOrangeGuy
                         {
                             if (level.RocketLevel || level.JumpLevel)
                             {
-                                Random rand = PlayerState.rand;
-                                int distType = rand.Next(0, 3);
+                                int distType = PlayerState.rand.Next(0, 3);
 
                                 Vector2 explosionPos = level.Player.position - new Vector2((float)rocketAnimation.FrameWidth / 2, (float)rocketAnimation.FrameHeight / 2);
                                 if(distType == 0)

@@ -127,9 +127,8 @@ namespace PelvaDex
 
 
             viewportSize = new Vector2(viewport.Width, viewport.Height);
-            Rectangle tsa = ScreenManager.Game.GraphicsDevice.Viewport.TitleSafeArea;
             // The map background fills the title-safe area, not the whole viewport.
-            mapBackgroundRect = new Rectangle(tsa.X, tsa.Y, tsa.Width, tsa.Height);
+            mapBackgroundRect = ScreenManager.Game.GraphicsDevice.Viewport.TitleSafeArea;
 
             hudFont = content.Load<SpriteFont>("spriteFont1");
 
