@@ -121,10 +121,10 @@ namespace ThatOrangeGuy
         {
             if (!this.paused)
             {
-                int elapsed = frameInfo[frameY][frameX];
+                int delay = frameInfo[frameY][frameX];
                 // lastGameTime starts at zero, so the first frame advances as soon as total game
                 // time exceeds the delay.
-                if ((gameTime.TotalGameTime - lastGameTime).TotalMilliseconds > elapsed)
+                if ((gameTime.TotalGameTime - lastGameTime).TotalMilliseconds > delay)
                 {
                     if (++frameX >= frameInfo[frameY].Length)
                     {

@@ -105,8 +105,8 @@ namespace ThatOrangeGuy
 
             // The flame overlay reuses the texture and frame size of a shared animation but gets
             // its own player, so each enemy animates its flame separately.
-            AnimationComponent tmp = PlayerState.animationList[AnimationName.whitley];
-            flame_effect = new AnimationComponent(level.game, tmp.texture, tmp.width, tmp.height, 70);
+            AnimationComponent template = PlayerState.animationList[AnimationName.whitley];
+            flame_effect = new AnimationComponent(level.game, template.texture, template.width, template.height, 70);
             flame_effect.Loop = true;
             // sprite only has an animation after LoadContent runs, so this check must stay after
             // it. Taller sprites get a 1.5x flame overlay.
@@ -460,13 +460,13 @@ namespace ThatOrangeGuy
             // smoke styles is picked at random with equal odds.
             IsAlive = false;
             int roll = PlayerState.rand.Next(0,3);
-            Vector2 position = new Vector2(BoundingRectangle.Center.X - 100, BoundingRectangle.Center.Y - 100);
+            Vector2 smokePosition = new Vector2(BoundingRectangle.Center.X - 100, BoundingRectangle.Center.Y - 100);
             if (roll == 0)
-                level.AddGfxEffect(position, GfxEffectType.smoke1);
+                level.AddGfxEffect(smokePosition, GfxEffectType.smoke1);
             else if (roll == 1)
-                level.AddGfxEffect(position, GfxEffectType.smoke2);
+                level.AddGfxEffect(smokePosition, GfxEffectType.smoke2);
             else if (roll == 2)
-                level.AddGfxEffect(position, GfxEffectType.smoke3);
+                level.AddGfxEffect(smokePosition, GfxEffectType.smoke3);
             PlayerState.enemyDeathSound.Play();
         }
 

@@ -53,13 +53,13 @@ namespace ThatOrangeGuy
                 PlayerState.enemyDeathSound.Play();
                 int roll = PlayerState.rand.Next(0, 3);
 
-                Vector2 position = new Vector2(Position.X - Sprite.Width, Position.Y - Sprite.Height * 2);
+                Vector2 smokePosition = new Vector2(Position.X - Sprite.Width, Position.Y - Sprite.Height * 2);
                 if (roll == 0)
-                    level.AddGfxEffect(position, GfxEffectType.smoke1);
+                    level.AddGfxEffect(smokePosition, GfxEffectType.smoke1);
                 else if (roll == 1)
-                    level.AddGfxEffect(position, GfxEffectType.smoke2);
+                    level.AddGfxEffect(smokePosition, GfxEffectType.smoke2);
                 else if (roll == 2)
-                    level.AddGfxEffect(position, GfxEffectType.smoke3);
+                    level.AddGfxEffect(smokePosition, GfxEffectType.smoke3);
             }
             base.Update(gameTime);
         }

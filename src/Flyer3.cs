@@ -108,11 +108,11 @@ namespace ThatOrangeGuy {
             int countNeeded = 3;
             var count = 0;           
 
-            Bullet[] aB = new Bullet[countNeeded];
+            Bullet[] freeBullets = new Bullet[countNeeded];
             for (var index = 0; index < bullets.Length; index++) {
                 var b = bullets[index];
                 if (!b.Alive) {
-                    aB[count] = b;
+                    freeBullets[count] = b;
                     count++;
                 }
                 if (count == countNeeded) {
@@ -123,29 +123,29 @@ namespace ThatOrangeGuy {
             // Two diagonal-down shots toward the facing side plus one falling straight down.
             if (count == countNeeded) {
                 if (direction == FaceDirection.Left) {
-                    aB.ElementAt(0).Alive = true;
-                    aB.ElementAt(0).Position = new Vector2(Position.X - sprite.Animation.FrameWidth / 2, Position.Y - sprite.Animation.FrameHeight / 2 + 10f);
-                    aB.ElementAt(0).Target = new Vector2(-1, 1) * bulletSpeed;
+                    freeBullets.ElementAt(0).Alive = true;
+                    freeBullets.ElementAt(0).Position = new Vector2(Position.X - sprite.Animation.FrameWidth / 2, Position.Y - sprite.Animation.FrameHeight / 2 + 10f);
+                    freeBullets.ElementAt(0).Target = new Vector2(-1, 1) * bulletSpeed;
 
-                    aB.ElementAt( 1 ).Alive = true;
-                    aB.ElementAt( 1 ).Position = new Vector2( Position.X + sprite.Animation.FrameWidth / 2 - 60, Position.Y - sprite.Animation.FrameHeight / 2 + 35f );
-                    aB.ElementAt( 1 ).Target = new Vector2( -1, 1 ) * bulletSpeed;
+                    freeBullets.ElementAt( 1 ).Alive = true;
+                    freeBullets.ElementAt( 1 ).Position = new Vector2( Position.X + sprite.Animation.FrameWidth / 2 - 60, Position.Y - sprite.Animation.FrameHeight / 2 + 35f );
+                    freeBullets.ElementAt( 1 ).Target = new Vector2( -1, 1 ) * bulletSpeed;
 
-                    aB.ElementAt( 2 ).Alive = true;
-                    aB.ElementAt( 2 ).Position = new Vector2( Position.X + sprite.Animation.FrameWidth / 2 - 100, Position.Y - sprite.Animation.FrameHeight / 2 + 65f );
-                    aB.ElementAt( 2 ).Target = new Vector2( 0, 1) * bulletSpeed;
+                    freeBullets.ElementAt( 2 ).Alive = true;
+                    freeBullets.ElementAt( 2 ).Position = new Vector2( Position.X + sprite.Animation.FrameWidth / 2 - 100, Position.Y - sprite.Animation.FrameHeight / 2 + 65f );
+                    freeBullets.ElementAt( 2 ).Target = new Vector2( 0, 1) * bulletSpeed;
                 } else if (direction == FaceDirection.Right) {
-                    aB.ElementAt( 0 ).Alive = true;
-                    aB.ElementAt( 0 ).Position = new Vector2( Position.X - sprite.Animation.FrameWidth / 2 + 35, Position.Y - sprite.Animation.FrameHeight / 2 + 25f );
-                    aB.ElementAt( 0 ).Target =  new Vector2( 1, 1 ) * bulletSpeed;
+                    freeBullets.ElementAt( 0 ).Alive = true;
+                    freeBullets.ElementAt( 0 ).Position = new Vector2( Position.X - sprite.Animation.FrameWidth / 2 + 35, Position.Y - sprite.Animation.FrameHeight / 2 + 25f );
+                    freeBullets.ElementAt( 0 ).Target =  new Vector2( 1, 1 ) * bulletSpeed;
 
-                    aB.ElementAt( 1 ).Alive = true;
-                    aB.ElementAt( 1 ).Position = new Vector2( Position.X + sprite.Animation.FrameWidth / 2 - 20, Position.Y - sprite.Animation.FrameHeight / 2 + 15f );
-                    aB.ElementAt( 1 ).Target =  new Vector2( 1, 1 ) * bulletSpeed;
+                    freeBullets.ElementAt( 1 ).Alive = true;
+                    freeBullets.ElementAt( 1 ).Position = new Vector2( Position.X + sprite.Animation.FrameWidth / 2 - 20, Position.Y - sprite.Animation.FrameHeight / 2 + 15f );
+                    freeBullets.ElementAt( 1 ).Target =  new Vector2( 1, 1 ) * bulletSpeed;
 
-                    aB.ElementAt( 2 ).Alive = true;
-                    aB.ElementAt( 2 ).Position = new Vector2( Position.X + sprite.Animation.FrameWidth / 2 - 85, Position.Y - sprite.Animation.FrameHeight / 2 + 65f );
-                    aB.ElementAt( 2 ).Target =  new Vector2( 0, 1 ) * bulletSpeed;
+                    freeBullets.ElementAt( 2 ).Alive = true;
+                    freeBullets.ElementAt( 2 ).Position = new Vector2( Position.X + sprite.Animation.FrameWidth / 2 - 85, Position.Y - sprite.Animation.FrameHeight / 2 + 65f );
+                    freeBullets.ElementAt( 2 ).Target =  new Vector2( 0, 1 ) * bulletSpeed;
                 }
 
                 PlayerState.PlaySound(SoundList.bullet);

@@ -141,11 +141,11 @@ namespace ThatOrangeGuy {
                 int countNeeded = 4;
                 var count = 0;           
 
-                Bullet[] aB = new Bullet[countNeeded];
+                Bullet[] freeBullets = new Bullet[countNeeded];
                 for (var index = 0; index < bullets.Length; index++) {
                     var b = bullets[index];
                     if (!b.Alive) {
-                        aB[count] = b;
+                        freeBullets[count] = b;
                         count++;
                     }
                     if (count == countNeeded) {
@@ -157,37 +157,37 @@ namespace ThatOrangeGuy {
                 // bullets are free.
                 if (count == countNeeded) {
                     if (direction == FaceDirection.Left) {
-                        aB.ElementAt(0).Alive = true;
-                        aB.ElementAt(0).Position = new Vector2(Position.X - sprite.Animation.FrameWidth / 2 + 20f, Position.Y - sprite.Animation.FrameHeight / 2 - 5f);
-                        aB.ElementAt(0).Target =  new Vector2( -1, -1 ) * bulletSpeed;
+                        freeBullets.ElementAt(0).Alive = true;
+                        freeBullets.ElementAt(0).Position = new Vector2(Position.X - sprite.Animation.FrameWidth / 2 + 20f, Position.Y - sprite.Animation.FrameHeight / 2 - 5f);
+                        freeBullets.ElementAt(0).Target =  new Vector2( -1, -1 ) * bulletSpeed;
 
-                        aB.ElementAt( 1 ).Alive = true;
-                        aB.ElementAt( 1 ).Position = new Vector2( Position.X - sprite.Animation.FrameWidth / 2 + 42f, Position.Y - sprite.Animation.FrameHeight / 2 + 48f );
-                        aB.ElementAt( 1 ).Target =  new Vector2( -1, 1 ) * bulletSpeed;
+                        freeBullets.ElementAt( 1 ).Alive = true;
+                        freeBullets.ElementAt( 1 ).Position = new Vector2( Position.X - sprite.Animation.FrameWidth / 2 + 42f, Position.Y - sprite.Animation.FrameHeight / 2 + 48f );
+                        freeBullets.ElementAt( 1 ).Target =  new Vector2( -1, 1 ) * bulletSpeed;
 
-                        aB.ElementAt( 2 ).Alive = true;
-                        aB.ElementAt( 2 ).Position = new Vector2( Position.X - sprite.Animation.FrameWidth / 2 + 100, Position.Y - sprite.Animation.FrameHeight / 2 - 15f );
-                        aB.ElementAt( 2 ).Target = new Vector2( 1, -1 ) * bulletSpeed;
+                        freeBullets.ElementAt( 2 ).Alive = true;
+                        freeBullets.ElementAt( 2 ).Position = new Vector2( Position.X - sprite.Animation.FrameWidth / 2 + 100, Position.Y - sprite.Animation.FrameHeight / 2 - 15f );
+                        freeBullets.ElementAt( 2 ).Target = new Vector2( 1, -1 ) * bulletSpeed;
 
-                        aB.ElementAt( 3 ).Alive = true;
-                        aB.ElementAt( 3 ).Position = new Vector2( Position.X - sprite.Animation.FrameWidth / 2 + 108, Position.Y - sprite.Animation.FrameHeight / 2 + 48f );
-                        aB.ElementAt( 3 ).Target = new Vector2( 1, 1 ) * bulletSpeed;
+                        freeBullets.ElementAt( 3 ).Alive = true;
+                        freeBullets.ElementAt( 3 ).Position = new Vector2( Position.X - sprite.Animation.FrameWidth / 2 + 108, Position.Y - sprite.Animation.FrameHeight / 2 + 48f );
+                        freeBullets.ElementAt( 3 ).Target = new Vector2( 1, 1 ) * bulletSpeed;
                     } else if (direction == FaceDirection.Right) {
-                        aB.ElementAt( 0 ).Alive = true;
-                        aB.ElementAt( 0 ).Position = new Vector2( Position.X - sprite.Animation.FrameWidth / 2 + 85f, Position.Y - sprite.Animation.FrameHeight / 2 - 20);
-                        aB.ElementAt( 0 ).Target =  new Vector2( -1, -1 ) * bulletSpeed;
+                        freeBullets.ElementAt( 0 ).Alive = true;
+                        freeBullets.ElementAt( 0 ).Position = new Vector2( Position.X - sprite.Animation.FrameWidth / 2 + 85f, Position.Y - sprite.Animation.FrameHeight / 2 - 20);
+                        freeBullets.ElementAt( 0 ).Target =  new Vector2( -1, -1 ) * bulletSpeed;
 
-                        aB.ElementAt( 1 ).Alive = true;
-                        aB.ElementAt( 1 ).Position = new Vector2( Position.X - sprite.Animation.FrameWidth / 2 + 78f, Position.Y - sprite.Animation.FrameHeight / 2 + 50f );
-                        aB.ElementAt( 1 ).Target =  new Vector2( -1, 1 ) * bulletSpeed;
+                        freeBullets.ElementAt( 1 ).Alive = true;
+                        freeBullets.ElementAt( 1 ).Position = new Vector2( Position.X - sprite.Animation.FrameWidth / 2 + 78f, Position.Y - sprite.Animation.FrameHeight / 2 + 50f );
+                        freeBullets.ElementAt( 1 ).Target =  new Vector2( -1, 1 ) * bulletSpeed;
 
-                        aB.ElementAt( 2 ).Alive = true;
-                        aB.ElementAt( 2 ).Position = new Vector2( Position.X - sprite.Animation.FrameWidth / 2 + 165, Position.Y - sprite.Animation.FrameHeight / 2 - 10f );
-                        aB.ElementAt( 2 ).Target = new Vector2( 1, -1 ) * bulletSpeed;
+                        freeBullets.ElementAt( 2 ).Alive = true;
+                        freeBullets.ElementAt( 2 ).Position = new Vector2( Position.X - sprite.Animation.FrameWidth / 2 + 165, Position.Y - sprite.Animation.FrameHeight / 2 - 10f );
+                        freeBullets.ElementAt( 2 ).Target = new Vector2( 1, -1 ) * bulletSpeed;
 
-                        aB.ElementAt( 3 ).Alive = true;
-                        aB.ElementAt( 3 ).Position = new Vector2( Position.X - sprite.Animation.FrameWidth / 2 + 150, Position.Y - sprite.Animation.FrameHeight / 2 + 48f );
-                        aB.ElementAt( 3 ).Target =  new Vector2( 1, 1 ) * bulletSpeed;
+                        freeBullets.ElementAt( 3 ).Alive = true;
+                        freeBullets.ElementAt( 3 ).Position = new Vector2( Position.X - sprite.Animation.FrameWidth / 2 + 150, Position.Y - sprite.Animation.FrameHeight / 2 + 48f );
+                        freeBullets.ElementAt( 3 ).Target =  new Vector2( 1, 1 ) * bulletSpeed;
                     }
 
                     PlayerState.PlaySound(SoundList.bullet);

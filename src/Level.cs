@@ -852,14 +852,14 @@ namespace ThatOrangeGuy
                     // SortObjects. The object that sets stop is still processed in that pass.
                     for (int i = 0; i < SpikeObj.Count && (stop == false); i++)
                     {
-                        GameObject content = SpikeObj[i];
-                        if ((int)content.Position.X > (endCoord + 100))
+                        GameObject obj = SpikeObj[i];
+                        if ((int)obj.Position.X > (endCoord + 100))
                         {
                             stop = true;
                         }
-                        if (content.Position.X >= startCoord && content.Position.X <= endCoord)
+                        if (obj.Position.X >= startCoord && obj.Position.X <= endCoord)
                         {
-                            content.Update(gameTime);
+                            obj.Update(gameTime);
                         }
                     }
                 }
@@ -870,10 +870,10 @@ namespace ThatOrangeGuy
                     //Player left, right, top, bot
                     for (int i = 0; i < SpikeObj.Count; i++)
                     {
-                        GameObject content = SpikeObj[i];
-                        if (content.Position.X >= startCoord && content.Position.X <= endCoord && content.Position.Y >= startYcoord && content.Position.Y <= endYcoord)
+                        GameObject obj = SpikeObj[i];
+                        if (obj.Position.X >= startCoord && obj.Position.X <= endCoord && obj.Position.Y >= startYcoord && obj.Position.Y <= endYcoord)
                         {
-                            content.Update(gameTime);
+                            obj.Update(gameTime);
                         }
                     }
                 }
@@ -893,10 +893,10 @@ namespace ThatOrangeGuy
             {
                 for (int i = 0; i < CommonObj.Count; i++)
                 {
-                    GameObject content = CommonObj[i];
-                    if (content.Position.X >= startCoord && content.Position.X <= endCoord && content.Position.Y >= startYcoord && content.Position.Y <= endYcoord)
+                    GameObject obj = CommonObj[i];
+                    if (obj.Position.X >= startCoord && obj.Position.X <= endCoord && obj.Position.Y >= startYcoord && obj.Position.Y <= endYcoord)
                     {
-                        content.Update(gameTime);                        
+                        obj.Update(gameTime);                        
                     }
                 }
             }
@@ -1240,16 +1240,16 @@ namespace ThatOrangeGuy
                     bool stop = false;
                     for (int i = 0; i < SpikeObj.Count && (stop == false); i++)
                     {
-                        GameObject content = SpikeObj[i];
-                        if ((int)content.Position.X > (endCoord + 100))
+                        GameObject obj = SpikeObj[i];
+                        if ((int)obj.Position.X > (endCoord + 100))
                         {
                             stop = true;
                         }
-                        if (content.Alive)
+                        if (obj.Alive)
                         {                            
-                            if (content.Sprite.Position.X >= startCoord && content.Sprite.Position.X <= endCoord)
+                            if (obj.Sprite.Position.X >= startCoord && obj.Sprite.Position.X <= endCoord)
                             {
-                                content.Draw(spriteBatch);
+                                obj.Draw(spriteBatch);
                             }                            
                         }
                     }
@@ -1261,12 +1261,12 @@ namespace ThatOrangeGuy
                     //Player left, right, top, bot
                     for (int i = 0; i < SpikeObj.Count; i++)
                     {
-                        GameObject content = SpikeObj[i];
-                        if (content.Alive)
+                        GameObject obj = SpikeObj[i];
+                        if (obj.Alive)
                         {
-                            if (content.Sprite.Position.X >= startCoord && content.Sprite.Position.X <= endCoord && content.Sprite.Position.Y >= startYcoord && content.Sprite.Position.Y <= endYcoord)
+                            if (obj.Sprite.Position.X >= startCoord && obj.Sprite.Position.X <= endCoord && obj.Sprite.Position.Y >= startYcoord && obj.Sprite.Position.Y <= endYcoord)
                             {
-                                content.Draw(spriteBatch);
+                                obj.Draw(spriteBatch);
                             }                            
                         }
                     }
@@ -1289,12 +1289,12 @@ namespace ThatOrangeGuy
             {
                 for (int i = 0; i < CommonObj.Count; i++)
                 {
-                    GameObject content = CommonObj[i];
-                    if (content.Alive)
+                    GameObject obj = CommonObj[i];
+                    if (obj.Alive)
                     {
-                        if (content.Sprite.Position.X >= startCoord && content.Sprite.Position.X <= endCoord && content.Sprite.Position.Y >= startYcoord && content.Sprite.Position.Y <= endYcoord)
+                        if (obj.Sprite.Position.X >= startCoord && obj.Sprite.Position.X <= endCoord && obj.Sprite.Position.Y >= startYcoord && obj.Sprite.Position.Y <= endYcoord)
                         {
-                            content.Draw(spriteBatch);                      
+                            obj.Draw(spriteBatch);                      
                         }                        
                     }
                 }
@@ -1809,8 +1809,8 @@ namespace ThatOrangeGuy
             AnimationComponent anim;
             // The template is found by the enum's numeric value, so GfxEffectType order must match
             // PlayerState.animationList.
-            AnimationComponent temp = PlayerState.animationList[(int)type];
-            anim = new AnimationComponent(game, temp.texture, temp.width, temp.height, temp.FrameDelay);
+            AnimationComponent template = PlayerState.animationList[(int)type];
+            anim = new AnimationComponent(game, template.texture, template.width, template.height, template.FrameDelay);
             anim.Position = position;
             anim.Play();
             animationComponentList.Add(anim);
@@ -1819,16 +1819,16 @@ namespace ThatOrangeGuy
         public void AddGfxEffectCheckpoint(Vector2 position, GfxEffectType type)
         {
             AnimationComponent anim;
-            AnimationComponent temp = PlayerState.animationList[(int)type];
+            AnimationComponent template = PlayerState.animationList[(int)type];
 
             // This shifts the effect left by a quarter of the template width and also copies its
             // upward drift.
-            position = new Vector2(position.X - (temp.width / 4), position.Y);
+            position = new Vector2(position.X - (template.width / 4), position.Y);
 
-            anim = new AnimationComponent(game, temp.texture, temp.width, temp.height, temp.FrameDelay);
+            anim = new AnimationComponent(game, template.texture, template.width, template.height, template.FrameDelay);
             anim.Position = position;
-            anim.IsMovingUp = temp.IsMovingUp;
-            anim.MoveDistance = temp.MoveDistance;
+            anim.IsMovingUp = template.IsMovingUp;
+            anim.MoveDistance = template.MoveDistance;
             anim.Play();
             animationComponentList.Add(anim);
         }
@@ -1840,8 +1840,8 @@ namespace ThatOrangeGuy
         /// </summary>
         public void respawn(GameTime gameTime)
         {
-            Vector2 p2 = player.spawnPoint;
-            Vector2 p3 = player.Position;
+            Vector2 spawn = player.spawnPoint;
+            Vector2 current = player.Position;
 
             //fast scroll back
             int returnSpeed = 40;
@@ -1849,11 +1849,11 @@ namespace ThatOrangeGuy
             int range = 40;
             int XDIR = 0;
             int YDIR = 0;
-            if (p3.X > p2.X) //<-- aka positive X
+            if (current.X > spawn.X) //<-- aka positive X
             {
                 XDIR = -1;
             }
-            else if (p3.X < p2.X) //<-- aka negative X
+            else if (current.X < spawn.X) //<-- aka negative X
             {
                 XDIR = 1;
             }
@@ -1861,11 +1861,11 @@ namespace ThatOrangeGuy
             {
                 XDIR = 0;
             }
-            if (p3.Y > p2.Y) //<-- aka positive Y
+            if (current.Y > spawn.Y) //<-- aka positive Y
             {
                 YDIR = -1;
             }
-            else if (p3.Y < p2.Y) //<-- aka negative Y
+            else if (current.Y < spawn.Y) //<-- aka negative Y
             {
                 YDIR = 1;
             }

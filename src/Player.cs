@@ -703,43 +703,43 @@ namespace ThatOrangeGuy
             float maximumScrollX = (Tile.Width * level.Width) - level.game.GraphicsDevice.Viewport.Width;
          
 
-            float ControllerValue = 0.30f;
+            float stickThreshold = 0.30f;
 
                         // Scroll camera
-            if (gamepadState.ThumbSticks.Right.Y < -ControllerValue)
+            if (gamepadState.ThumbSticks.Right.Y < -stickThreshold)
             {
                 // The camera only moves when the right stick stays past 0.3 for two frames in a
                 // row. It moves 8 px per frame.
-                if (previousGamepadState.ThumbSticks.Right.Y < -ControllerValue)
+                if (previousGamepadState.ThumbSticks.Right.Y < -stickThreshold)
                 {
                     level.cameraPositionYAxis = MathHelper.Clamp(level.cameraPositionYAxis - cameraAdjust , 0, maximumScrollY);
                 }
             }
 
             // Scroll camera
-            if (gamepadState.ThumbSticks.Right.Y > ControllerValue)
+            if (gamepadState.ThumbSticks.Right.Y > stickThreshold)
             {
-                if (previousGamepadState.ThumbSticks.Right.Y > ControllerValue)
+                if (previousGamepadState.ThumbSticks.Right.Y > stickThreshold)
                 {
                     level.cameraPositionYAxis = MathHelper.Clamp(level.cameraPositionYAxis + cameraAdjust , 0, maximumScrollY);
                 }
             }
 
             // Scroll camera
-            if (gamepadState.ThumbSticks.Right.X < -ControllerValue)
+            if (gamepadState.ThumbSticks.Right.X < -stickThreshold)
             {
                 // Horizontally, pushing the stick left raises cameraPosition and pushing right
                 // lowers it.
-                if (previousGamepadState.ThumbSticks.Right.X < -ControllerValue)
+                if (previousGamepadState.ThumbSticks.Right.X < -stickThreshold)
                 {
                     level.cameraPosition = MathHelper.Clamp(level.cameraPosition + cameraAdjust , 0, maximumScrollX);
                 }
             }
 
             // Scroll camera
-            if (gamepadState.ThumbSticks.Right.X > ControllerValue)
+            if (gamepadState.ThumbSticks.Right.X > stickThreshold)
             {
-                if (previousGamepadState.ThumbSticks.Right.X > ControllerValue)
+                if (previousGamepadState.ThumbSticks.Right.X > stickThreshold)
                 {
                     level.cameraPosition = MathHelper.Clamp(level.cameraPosition - cameraAdjust , 0, maximumScrollX);
                 }
@@ -1124,14 +1124,14 @@ namespace ThatOrangeGuy
                         {
                             if (level.RocketLevel || level.JumpLevel)
                             {
-                                int distType = PlayerState.rand.Next(0, 3);
+                                int smokeType = PlayerState.rand.Next(0, 3);
 
                                 Vector2 explosionPos = level.Player.position - new Vector2((float)rocketAnimation.FrameWidth / 2, (float)rocketAnimation.FrameHeight / 2);
-                                if(distType == 0)
+                                if(smokeType == 0)
                                     level.AddGfxEffect(explosionPos, GfxEffectType.smoke1);
-                                else if (distType == 1)
+                                else if (smokeType == 1)
                                     level.AddGfxEffect(explosionPos, GfxEffectType.smoke2);
-                                else if (distType == 2)
+                                else if (smokeType == 2)
                                     level.AddGfxEffect(explosionPos, GfxEffectType.smoke3);
 
                                 PlayerState.PlaySound(SoundList.enemydeath);

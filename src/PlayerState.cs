@@ -237,7 +237,7 @@ namespace ThatOrangeGuy
         public static System.Text.StringBuilder HudStage = new System.Text.StringBuilder(StrLength, StrLength);
         public static System.Text.StringBuilder HudLevel = new System.Text.StringBuilder(StrLength, StrLength);
 
-        public static GamePadState DefaultGamePadSate = new GamePadState();
+        public static GamePadState DefaultGamePadState = new GamePadState();
 
         #region Save Game methods
         public static void EraseData()

@@ -93,15 +93,15 @@ namespace ThatOrangeGuy
         /// </summary>
         protected virtual void CalculateProjectionAxes()
         {
-            int w;
+            int next;
             for (int i = 0; i < vertices.Length; i++)
             {
                 // The edge from the last vertex wraps back to vertex 0, so there is one axis per
                 // edge.
-                w = i + 1;
-                if (w >= vertices.Length)
-                    w = 0;
-                Axes[i] = Vector2.Normalize(vertices[i] - vertices[w]);
+                next = i + 1;
+                if (next >= vertices.Length)
+                    next = 0;
+                Axes[i] = Vector2.Normalize(vertices[i] - vertices[next]);
                 // Rotating the unit edge direction by 90° gives the edge normal used as a
                 // projection axis.
                 Axes[i] = new Vector2(-Axes[i].Y, Axes[i].X);

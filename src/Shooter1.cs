@@ -42,7 +42,7 @@ namespace ThatOrangeGuy
             // go out together or none do.
             int bulletCount = 3;
 
-            int w = 0;
+            int count = 0;
             Bullet[] current = new Bullet[bulletCount];
             // Collects the first free bullets in pool order and stops as soon as enough are found.
             for (int i = 0; i < bullets.Length; i++)
@@ -50,17 +50,17 @@ namespace ThatOrangeGuy
                 Bullet bullet = bullets[i];
                 if (!bullet.Alive)
                 {
-                    current[w] = bullet;
-                    w++;
+                    current[count] = bullet;
+                    count++;
                 }
-                if (w == bulletCount)
+                if (count == bulletCount)
                 {
                     break;
                 }
             }                  
                 // If fewer than three are free, nothing fires and no sound plays; the shot is
                 // skipped until the next interval.
-                if (w == bulletCount)
+                if (count == bulletCount)
                 {
                     current.ElementAt(0).Alive = true;
                     current.ElementAt(0).Position = new Vector2(Position.X - (sprite.Animation.FrameWidth / 2), Position.Y - (sprite.Animation.FrameHeight / 2) -6);

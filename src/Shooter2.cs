@@ -59,22 +59,22 @@ namespace ThatOrangeGuy
             // As with Shooter1, all three bullets must be free or the volley is skipped.
             int bulletCount = 3;
 
-            int w = 0;
+            int count = 0;
             Bullet[] current = new Bullet[bulletCount];
             for (int i = 0; i < bullets.Length; i++)
             {
                 Bullet bullet = bullets[i];
                 if (!bullet.Alive)
                 {
-                    current[w] = bullet;
-                    w++;
+                    current[count] = bullet;
+                    count++;
                 }
-                if (w == bulletCount)
+                if (count == bulletCount)
                 {
                     break;
                 }
             }
-            if (w == bulletCount)
+            if (count == bulletCount)
             {
                 // Only the spawn X offset and the sign of the direction change between sides: +20
                 // when facing left, +80 when facing right.

@@ -138,24 +138,24 @@ namespace ThatOrangeGuy
             {
                 int bulletCount = 4;
 
-                int w = 0;
+                int count = 0;
                 Bullet[] current = new Bullet[bulletCount];
                 for (int i = 0; i < bullets.Length; i++)
                 {
                     Bullet bullet = bullets[i];
                     if (!bullet.Alive)
                     {
-                        current[w] = bullet;
-                        w++;
+                        current[count] = bullet;
+                        count++;
                     }
-                    if (w == bulletCount)
+                    if (count == bulletCount)
                     {
                         break;
                     }
                 }
                 // The spread fires only if four free bullets remain after the cannon shot.
                 // Otherwise only the cannon shot goes out.
-                if (w == bulletCount)
+                if (count == bulletCount)
                 {
                     if (direction == FaceDirection.Left)
                     {

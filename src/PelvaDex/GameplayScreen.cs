@@ -547,214 +547,214 @@ namespace PelvaDex
         public void GoLeft()
         {
 
-            // x holds whether the station the cursor starts on is complete. A move is allowed when
-            // either that station or the target is complete, so the map opens one station past
-            // each beaten level. The cursor must already be within 0..49.
-            bool x = CompletedLevels[MapSelectCursorIndex] == 1;
-            if (MapSelectCursorIndex == 42 && (x || CompletedLevels[43] == 1))
+            // startComplete holds whether the station the cursor starts on is complete. A move is
+            // allowed when either that station or the target is complete, so the map opens one
+            // station past each beaten level. The cursor must already be within 0..49.
+            bool startComplete = CompletedLevels[MapSelectCursorIndex] == 1;
+            if (MapSelectCursorIndex == 42 && (startComplete || CompletedLevels[43] == 1))
             {
                 MapSelectCursorIndex = 43;
             }
-            else if (MapSelectCursorIndex == 43 && (x || CompletedLevels[44] == 1))
+            else if (MapSelectCursorIndex == 43 && (startComplete || CompletedLevels[44] == 1))
             {
                 MapSelectCursorIndex = 44;
             }
-            else if (MapSelectCursorIndex == 44 && (x || CompletedLevels[45] == 1))
+            else if (MapSelectCursorIndex == 44 && (startComplete || CompletedLevels[45] == 1))
             {
                 MapSelectCursorIndex = 45;
 
             }
-            else if (MapSelectCursorIndex == 45 && (x || CompletedLevels[46] == 1))
+            else if (MapSelectCursorIndex == 45 && (startComplete || CompletedLevels[46] == 1))
             {
                 MapSelectCursorIndex = 46;
 
             }
-            else if (MapSelectCursorIndex == 46 && (x || CompletedLevels[47] == 1))
+            else if (MapSelectCursorIndex == 46 && (startComplete || CompletedLevels[47] == 1))
             {
                 MapSelectCursorIndex = 47;
 
             }
-            else if (MapSelectCursorIndex == 47 && (x || CompletedLevels[48] == 1))
+            else if (MapSelectCursorIndex == 47 && (startComplete || CompletedLevels[48] == 1))
             {
                 MapSelectCursorIndex = 48;
 
             }
             // This starts a separate if-chain, not an else. It can still run after the first chain
             // has moved the cursor. No target of an earlier chain (43..48) is a source index here
-            // or below, so one press moves at most one station. x still describes the starting
-            // station.
-            if (MapSelectCursorIndex == 41 && (x || CompletedLevels[38] == 1))
+            // or below, so one press moves at most one station. startComplete still describes the
+            // starting station.
+            if (MapSelectCursorIndex == 41 && (startComplete || CompletedLevels[38] == 1))
             {
                 MapSelectCursorIndex = 38;
             }
-            else if (MapSelectCursorIndex == 40 && (x || CompletedLevels[39] == 1))
+            else if (MapSelectCursorIndex == 40 && (startComplete || CompletedLevels[39] == 1))
             {
                 MapSelectCursorIndex = 39;
 
             }
-            else if (MapSelectCursorIndex == 39 && (x || CompletedLevels[38] == 1))
+            else if (MapSelectCursorIndex == 39 && (startComplete || CompletedLevels[38] == 1))
             {
                 MapSelectCursorIndex = 38;
 
             }
-            else if (MapSelectCursorIndex == 38 && (x || CompletedLevels[37] == 1))
+            else if (MapSelectCursorIndex == 38 && (startComplete || CompletedLevels[37] == 1))
             {
                 MapSelectCursorIndex = 37;
 
             }
-            else if (MapSelectCursorIndex == 37 && (x || CompletedLevels[36] == 1))
+            else if (MapSelectCursorIndex == 37 && (startComplete || CompletedLevels[36] == 1))
             {
                 MapSelectCursorIndex = 36;
 
             }
-            else if (MapSelectCursorIndex == 36 && (x || CompletedLevels[35] == 1))
+            else if (MapSelectCursorIndex == 36 && (startComplete || CompletedLevels[35] == 1))
             {
                 MapSelectCursorIndex = 35;
 
             }
-            else if (MapSelectCursorIndex == 35 && (x || CompletedLevels[34] == 1))
+            else if (MapSelectCursorIndex == 35 && (startComplete || CompletedLevels[34] == 1))
             {
                 MapSelectCursorIndex = 34;
 
             }
-            else if (MapSelectCursorIndex == 34 && (x || CompletedLevels[33] == 1))
+            else if (MapSelectCursorIndex == 34 && (startComplete || CompletedLevels[33] == 1))
             {
                 MapSelectCursorIndex = 33;
 
             }
-            else if (MapSelectCursorIndex == 33 && (x || CompletedLevels[32] == 1))
+            else if (MapSelectCursorIndex == 33 && (startComplete || CompletedLevels[32] == 1))
             {
                 MapSelectCursorIndex = 32;
 
             }
-            else if (MapSelectCursorIndex == 32 && (x || CompletedLevels[31] == 1))
+            else if (MapSelectCursorIndex == 32 && (startComplete || CompletedLevels[31] == 1))
             {
                 MapSelectCursorIndex = 31;
 
             }
-            else if (MapSelectCursorIndex == 31 && (x || CompletedLevels[30] == 1))
+            else if (MapSelectCursorIndex == 31 && (startComplete || CompletedLevels[30] == 1))
             {
                 MapSelectCursorIndex = 30;
 
             }
-            else if (MapSelectCursorIndex == 30 && (x || CompletedLevels[29] == 1))
+            else if (MapSelectCursorIndex == 30 && (startComplete || CompletedLevels[29] == 1))
             {
                 MapSelectCursorIndex = 29;
 
             }
-            else if (MapSelectCursorIndex == 27 && (x || CompletedLevels[26] == 1))
+            else if (MapSelectCursorIndex == 27 && (startComplete || CompletedLevels[26] == 1))
             {
                 MapSelectCursorIndex = 26;
 
             }
-            else if (MapSelectCursorIndex == 29 && (x || CompletedLevels[24] == 1))
+            else if (MapSelectCursorIndex == 29 && (startComplete || CompletedLevels[24] == 1))
             {
                 MapSelectCursorIndex = 24;
 
             }
             // Another separate chain. The targets above (24..41) do not include any source index
             // here (15..23), so no second move can follow.
-            if (MapSelectCursorIndex == 15 && (x || CompletedLevels[16] == 1))
+            if (MapSelectCursorIndex == 15 && (startComplete || CompletedLevels[16] == 1))
             {
                 MapSelectCursorIndex = 16;
             }
-            else if (MapSelectCursorIndex == 16 && (x || CompletedLevels[17] == 1))
+            else if (MapSelectCursorIndex == 16 && (startComplete || CompletedLevels[17] == 1))
             {
                 MapSelectCursorIndex = 17;
 
             }
-            else if (MapSelectCursorIndex == 17 && (x || CompletedLevels[18] == 1))
+            else if (MapSelectCursorIndex == 17 && (startComplete || CompletedLevels[18] == 1))
             {
                 MapSelectCursorIndex = 18;
 
             }
-            else if (MapSelectCursorIndex == 18 && (x || CompletedLevels[19] == 1))
+            else if (MapSelectCursorIndex == 18 && (startComplete || CompletedLevels[19] == 1))
             {
                 MapSelectCursorIndex = 19;
 
             }
-            else if (MapSelectCursorIndex == 19 && (x || CompletedLevels[20] == 1))
+            else if (MapSelectCursorIndex == 19 && (startComplete || CompletedLevels[20] == 1))
             {
                 MapSelectCursorIndex = 20;
 
             }
-            else if (MapSelectCursorIndex == 20 && (x || CompletedLevels[21] == 1))
+            else if (MapSelectCursorIndex == 20 && (startComplete || CompletedLevels[21] == 1))
             {
                 MapSelectCursorIndex = 21;
 
             }
-            else if (MapSelectCursorIndex == 21 && (x || CompletedLevels[22] == 1))
+            else if (MapSelectCursorIndex == 21 && (startComplete || CompletedLevels[22] == 1))
             {
                 MapSelectCursorIndex = 22;
 
             }
-            else if (MapSelectCursorIndex == 22 && (x || CompletedLevels[23] == 1))
+            else if (MapSelectCursorIndex == 22 && (startComplete || CompletedLevels[23] == 1))
             {
                 MapSelectCursorIndex = 23;
 
             }
-            else if (MapSelectCursorIndex == 23 && (x || CompletedLevels[24] == 1))
+            else if (MapSelectCursorIndex == 23 && (startComplete || CompletedLevels[24] == 1))
             {
                 MapSelectCursorIndex = 24;
 
             }
             // The last separate chain. Its sources (1..13) never match any target set above, which
             // keeps moves to one per press.
-            if (MapSelectCursorIndex == 13 && (x || CompletedLevels[12] == 1))
+            if (MapSelectCursorIndex == 13 && (startComplete || CompletedLevels[12] == 1))
             {
                 MapSelectCursorIndex = 12;
             }
-            else if (MapSelectCursorIndex == 12 && (x || CompletedLevels[11] == 1))
+            else if (MapSelectCursorIndex == 12 && (startComplete || CompletedLevels[11] == 1))
             {
                 MapSelectCursorIndex = 11;
 
             }
-            else if (MapSelectCursorIndex == 11 && (x || CompletedLevels[10] == 1))
+            else if (MapSelectCursorIndex == 11 && (startComplete || CompletedLevels[10] == 1))
             {
                 MapSelectCursorIndex = 10;
 
             }
-            else if (MapSelectCursorIndex == 10 && (x || CompletedLevels[9] == 1))
+            else if (MapSelectCursorIndex == 10 && (startComplete || CompletedLevels[9] == 1))
             {
                 MapSelectCursorIndex = 9;
 
             }
-            else if (MapSelectCursorIndex == 9 && (x || CompletedLevels[8] == 1))
+            else if (MapSelectCursorIndex == 9 && (startComplete || CompletedLevels[8] == 1))
             {
                 MapSelectCursorIndex = 8;
 
             }
-            else if (MapSelectCursorIndex == 8 && (x || CompletedLevels[7] == 1))
+            else if (MapSelectCursorIndex == 8 && (startComplete || CompletedLevels[7] == 1))
             {
                 MapSelectCursorIndex = 7;
 
             }
-            else if (MapSelectCursorIndex == 7 && (x || CompletedLevels[4] == 1))
+            else if (MapSelectCursorIndex == 7 && (startComplete || CompletedLevels[4] == 1))
             {
                 MapSelectCursorIndex = 4;
 
             }
-            else if (MapSelectCursorIndex == 6 && (x || CompletedLevels[5] == 1))
+            else if (MapSelectCursorIndex == 6 && (startComplete || CompletedLevels[5] == 1))
             {
                 MapSelectCursorIndex = 5;
 
             }
-            else if (MapSelectCursorIndex == 4 && (x || CompletedLevels[3] == 1))
+            else if (MapSelectCursorIndex == 4 && (startComplete || CompletedLevels[3] == 1))
             {
                 MapSelectCursorIndex = 3;
 
             }
-            else if (MapSelectCursorIndex == 3 && (x || CompletedLevels[2] == 1))
+            else if (MapSelectCursorIndex == 3 && (startComplete || CompletedLevels[2] == 1))
             {
                 MapSelectCursorIndex = 2;
 
             }
-            else if (MapSelectCursorIndex == 2 && (x || CompletedLevels[1] == 1))
+            else if (MapSelectCursorIndex == 2 && (startComplete || CompletedLevels[1] == 1))
             {
                 MapSelectCursorIndex = 1;
 
             }
-            else if (MapSelectCursorIndex == 1 && (x || CompletedLevels[0] == 1))
+            else if (MapSelectCursorIndex == 1 && (startComplete || CompletedLevels[0] == 1))
             {
                 MapSelectCursorIndex = 0;
 
@@ -764,159 +764,159 @@ namespace PelvaDex
         public void GoRight()
         {
 
-            bool x = CompletedLevels[MapSelectCursorIndex] == 1;
+            bool startComplete = CompletedLevels[MapSelectCursorIndex] == 1;
             // One else-if chain covers both directions of travel. Each index appears as a source
             // at most once here, and the first matching station wins.
-            if (MapSelectCursorIndex == 0 && (x || CompletedLevels[1] == 1))
+            if (MapSelectCursorIndex == 0 && (startComplete || CompletedLevels[1] == 1))
             {
                 MapSelectCursorIndex = 1;
             }
-            else if (MapSelectCursorIndex == 1 && (x || CompletedLevels[2] == 1))
+            else if (MapSelectCursorIndex == 1 && (startComplete || CompletedLevels[2] == 1))
             {
                 MapSelectCursorIndex = 2;
 
             }
-            else if (MapSelectCursorIndex == 2 && (x || CompletedLevels[3] == 1))
+            else if (MapSelectCursorIndex == 2 && (startComplete || CompletedLevels[3] == 1))
             {
                 MapSelectCursorIndex = 3;
 
             }
-            else if (MapSelectCursorIndex == 3 && (x || CompletedLevels[4] == 1))
+            else if (MapSelectCursorIndex == 3 && (startComplete || CompletedLevels[4] == 1))
             {
                 MapSelectCursorIndex = 4;
 
             }
-            else if (MapSelectCursorIndex == 4 && (x || CompletedLevels[7] == 1))
+            else if (MapSelectCursorIndex == 4 && (startComplete || CompletedLevels[7] == 1))
             {
                 MapSelectCursorIndex = 7;
 
             }
-            else if (MapSelectCursorIndex == 5 && (x || CompletedLevels[6] == 1))
+            else if (MapSelectCursorIndex == 5 && (startComplete || CompletedLevels[6] == 1))
             {
                 MapSelectCursorIndex = 6;
 
             }
-            else if (MapSelectCursorIndex == 7 && (x || CompletedLevels[8] == 1))
+            else if (MapSelectCursorIndex == 7 && (startComplete || CompletedLevels[8] == 1))
             {
                 MapSelectCursorIndex = 8;
 
             }
-            else if (MapSelectCursorIndex == 8 && (x || CompletedLevels[9] == 1))
+            else if (MapSelectCursorIndex == 8 && (startComplete || CompletedLevels[9] == 1))
             {
                 MapSelectCursorIndex = 9;
 
             }
-            else if (MapSelectCursorIndex == 9 && (x || CompletedLevels[10] == 1))
+            else if (MapSelectCursorIndex == 9 && (startComplete || CompletedLevels[10] == 1))
             {
                 MapSelectCursorIndex = 10;
 
             }
-            else if (MapSelectCursorIndex == 10 && (x || CompletedLevels[11] == 1))
+            else if (MapSelectCursorIndex == 10 && (startComplete || CompletedLevels[11] == 1))
             {
                 MapSelectCursorIndex = 11;
 
             }
-            else if (MapSelectCursorIndex == 11 && (x || CompletedLevels[12] == 1))
+            else if (MapSelectCursorIndex == 11 && (startComplete || CompletedLevels[12] == 1))
             {
                 MapSelectCursorIndex = 12;
 
             }
-            else if (MapSelectCursorIndex == 12 && (x || CompletedLevels[13] == 1))
+            else if (MapSelectCursorIndex == 12 && (startComplete || CompletedLevels[13] == 1))
             {
                 MapSelectCursorIndex = 13;
 
             }
-            else if (MapSelectCursorIndex == 24 && (x || CompletedLevels[29] == 1))
+            else if (MapSelectCursorIndex == 24 && (startComplete || CompletedLevels[29] == 1))
             {
                 MapSelectCursorIndex = 29;
 
             }
-            else if (MapSelectCursorIndex == 23 && (x || CompletedLevels[22] == 1))
+            else if (MapSelectCursorIndex == 23 && (startComplete || CompletedLevels[22] == 1))
             {
                 MapSelectCursorIndex = 22;
 
             }
-            else if (MapSelectCursorIndex == 22 && (x || CompletedLevels[21] == 1))
+            else if (MapSelectCursorIndex == 22 && (startComplete || CompletedLevels[21] == 1))
             {
                 MapSelectCursorIndex = 21;
 
             }
-            else if (MapSelectCursorIndex == 21 && (x || CompletedLevels[20] == 1))
+            else if (MapSelectCursorIndex == 21 && (startComplete || CompletedLevels[20] == 1))
             {
                 MapSelectCursorIndex = 20;
 
             }
-            else if (MapSelectCursorIndex == 20 && (x || CompletedLevels[19] == 1))
+            else if (MapSelectCursorIndex == 20 && (startComplete || CompletedLevels[19] == 1))
             {
                 MapSelectCursorIndex = 19;
 
             }
-            else if (MapSelectCursorIndex == 19 && (x || CompletedLevels[18] == 1))
+            else if (MapSelectCursorIndex == 19 && (startComplete || CompletedLevels[18] == 1))
             {
                 MapSelectCursorIndex = 18;
 
             }
-            else if (MapSelectCursorIndex == 18 && (x || CompletedLevels[17] == 1))
+            else if (MapSelectCursorIndex == 18 && (startComplete || CompletedLevels[17] == 1))
             {
                 MapSelectCursorIndex = 17;
 
             }
-            else if (MapSelectCursorIndex == 17 && (x || CompletedLevels[16] == 1))
+            else if (MapSelectCursorIndex == 17 && (startComplete || CompletedLevels[16] == 1))
             {
                 MapSelectCursorIndex = 16;
 
             }
-            else if (MapSelectCursorIndex == 16 && (x || CompletedLevels[15] == 1))
+            else if (MapSelectCursorIndex == 16 && (startComplete || CompletedLevels[15] == 1))
             {
                 MapSelectCursorIndex = 15;
 
             }
-            else if (MapSelectCursorIndex == 26 && (x || CompletedLevels[27] == 1))
+            else if (MapSelectCursorIndex == 26 && (startComplete || CompletedLevels[27] == 1))
             {
                 MapSelectCursorIndex = 27;
 
             }
-            else if (MapSelectCursorIndex == 29 && (x || CompletedLevels[30] == 1))
+            else if (MapSelectCursorIndex == 29 && (startComplete || CompletedLevels[30] == 1))
             {
                 MapSelectCursorIndex = 30;
 
             }
-            else if (MapSelectCursorIndex == 30 && (x || CompletedLevels[31] == 1))
+            else if (MapSelectCursorIndex == 30 && (startComplete || CompletedLevels[31] == 1))
             {
                 MapSelectCursorIndex = 31;
 
             }
-            else if (MapSelectCursorIndex == 31 && (x || CompletedLevels[32] == 1))
+            else if (MapSelectCursorIndex == 31 && (startComplete || CompletedLevels[32] == 1))
             {
                 MapSelectCursorIndex = 32;
 
             }
-            else if (MapSelectCursorIndex == 32 && (x || CompletedLevels[33] == 1))
+            else if (MapSelectCursorIndex == 32 && (startComplete || CompletedLevels[33] == 1))
             {
                 MapSelectCursorIndex = 33;
 
             }
-            else if (MapSelectCursorIndex == 33 && (x || CompletedLevels[34] == 1))
+            else if (MapSelectCursorIndex == 33 && (startComplete || CompletedLevels[34] == 1))
             {
                 MapSelectCursorIndex = 34;
 
             }
-            else if (MapSelectCursorIndex == 34 && (x || CompletedLevels[35] == 1))
+            else if (MapSelectCursorIndex == 34 && (startComplete || CompletedLevels[35] == 1))
             {
                 MapSelectCursorIndex = 35;
 
             }
-            else if (MapSelectCursorIndex == 36 && (x || CompletedLevels[37] == 1))
+            else if (MapSelectCursorIndex == 36 && (startComplete || CompletedLevels[37] == 1))
             {
                 MapSelectCursorIndex = 37;
 
             }
-            else if (MapSelectCursorIndex == 37 && (x || CompletedLevels[38] == 1))
+            else if (MapSelectCursorIndex == 37 && (startComplete || CompletedLevels[38] == 1))
             {
                 MapSelectCursorIndex = 38;
 
             }
-            else if (MapSelectCursorIndex == 38 && (x || CompletedLevels[41] == 1))
+            else if (MapSelectCursorIndex == 38 && (startComplete || CompletedLevels[41] == 1))
             {
                 MapSelectCursorIndex = 41;
 
@@ -959,7 +959,7 @@ namespace PelvaDex
                 }
                 else if (MapSelectCursorIndex == 43)
                 {
-                    if (x || CompletedLevels[42] == 1)
+                    if (startComplete || CompletedLevels[42] == 1)
                     {
                         MapSelectCursorIndex = 42;
                     }
@@ -971,127 +971,127 @@ namespace PelvaDex
         public void GoUp()
         {
 
-            bool x = CompletedLevels[MapSelectCursorIndex] == 1;
+            bool startComplete = CompletedLevels[MapSelectCursorIndex] == 1;
             // Station 48 only moves up when 48 itself is complete. Unlike most moves, beating 49
             // alone does not allow the step.
-            if (MapSelectCursorIndex == 48 && x)
+            if (MapSelectCursorIndex == 48 && startComplete)
             {
                 MapSelectCursorIndex = 49;
             }
-            else if (MapSelectCursorIndex == 45 && (x || CompletedLevels[44] == 1))
+            else if (MapSelectCursorIndex == 45 && (startComplete || CompletedLevels[44] == 1))
             {
                 MapSelectCursorIndex = 44; // 44 is done after 45
 
             }
-            else if (MapSelectCursorIndex == 43 && (x || CompletedLevels[38] == 1))
+            else if (MapSelectCursorIndex == 43 && (startComplete || CompletedLevels[38] == 1))
             {
                 MapSelectCursorIndex = 38; // 38 is done after 43
 
             }
-            else if (MapSelectCursorIndex == 42 && (x || CompletedLevels[41] == 1))
+            else if (MapSelectCursorIndex == 42 && (startComplete || CompletedLevels[41] == 1))
             {
                 MapSelectCursorIndex = 41; // 41 is done after 42
 
             }
-            else if (MapSelectCursorIndex == 38 && (x || CompletedLevels[39] == 1))
+            else if (MapSelectCursorIndex == 38 && (startComplete || CompletedLevels[39] == 1))
             {
                 MapSelectCursorIndex = 39; // 39 is done after 38
 
             }
-            else if (MapSelectCursorIndex == 39 && (x || CompletedLevels[40] == 1))
+            else if (MapSelectCursorIndex == 39 && (startComplete || CompletedLevels[40] == 1))
             {
                 MapSelectCursorIndex = 40; // 40 is done after 39
 
             }
-            else if (MapSelectCursorIndex == 36 && (x || CompletedLevels[35] == 1))
+            else if (MapSelectCursorIndex == 36 && (startComplete || CompletedLevels[35] == 1))
             {
                 MapSelectCursorIndex = 35; // 35 is done after 36
 
             }
-            else if (MapSelectCursorIndex == 35 && (x || CompletedLevels[34] == 1))
+            else if (MapSelectCursorIndex == 35 && (startComplete || CompletedLevels[34] == 1))
             {
                 MapSelectCursorIndex = 34; // 34 is done after 35
 
             }
-            else if (MapSelectCursorIndex == 32 && (x || CompletedLevels[33] == 1))
+            else if (MapSelectCursorIndex == 32 && (startComplete || CompletedLevels[33] == 1))
             {
                 MapSelectCursorIndex = 33; // 33 is done after 32
 
             }
-            else if (MapSelectCursorIndex == 33 && (x || CompletedLevels[34] == 1))
+            else if (MapSelectCursorIndex == 33 && (startComplete || CompletedLevels[34] == 1))
             {
                 MapSelectCursorIndex = 34; // 34 is done after 33
 
             }
-            else if (MapSelectCursorIndex == 34 && (x || CompletedLevels[35] == 1))
+            else if (MapSelectCursorIndex == 34 && (startComplete || CompletedLevels[35] == 1))
             {
                 MapSelectCursorIndex = 35; // 35 is done after 34
 
             }
-            else if (MapSelectCursorIndex == 27 && (x || CompletedLevels[28] == 1))
+            else if (MapSelectCursorIndex == 27 && (startComplete || CompletedLevels[28] == 1))
             {
                 MapSelectCursorIndex = 28; // 28 is done after 27
             }
-            else if (MapSelectCursorIndex == 28 && (x || CompletedLevels[29] == 1))
+            else if (MapSelectCursorIndex == 28 && (startComplete || CompletedLevels[29] == 1))
             {
                 MapSelectCursorIndex = 29; // 29 is done after 28
             }
-            else if (MapSelectCursorIndex == 26 && (x || CompletedLevels[25] == 1))
+            else if (MapSelectCursorIndex == 26 && (startComplete || CompletedLevels[25] == 1))
             {
                 MapSelectCursorIndex = 25; // 25 is done after 26
 
             }
-            else if (MapSelectCursorIndex == 25 && (x || CompletedLevels[24] == 1))
+            else if (MapSelectCursorIndex == 25 && (startComplete || CompletedLevels[24] == 1))
             {
                 MapSelectCursorIndex = 24; // 24 is done after 25
 
             }
-            else if (MapSelectCursorIndex == 24 && (x || CompletedLevels[23] == 1))
+            else if (MapSelectCursorIndex == 24 && (startComplete || CompletedLevels[23] == 1))
             {
                 MapSelectCursorIndex = 23; // 23 is done after 24
 
             }
-            else if (MapSelectCursorIndex == 23 && (x || CompletedLevels[22] == 1))
+            else if (MapSelectCursorIndex == 23 && (startComplete || CompletedLevels[22] == 1))
             {
                 MapSelectCursorIndex = 22; // 22 is done after 23
 
             }
-            else if (MapSelectCursorIndex == 16 && (x || CompletedLevels[11] == 1))
+            else if (MapSelectCursorIndex == 16 && (startComplete || CompletedLevels[11] == 1))
             {
                 MapSelectCursorIndex = 11; // 11 is done after 16
 
             }
-            else if (MapSelectCursorIndex == 15 && (x || CompletedLevels[14] == 1))
+            else if (MapSelectCursorIndex == 15 && (startComplete || CompletedLevels[14] == 1))
             {
                 MapSelectCursorIndex = 14; // 14 is done after 15
 
             }
-            else if (MapSelectCursorIndex == 14 && (x || CompletedLevels[13] == 1))
+            else if (MapSelectCursorIndex == 14 && (startComplete || CompletedLevels[13] == 1))
             {
                 MapSelectCursorIndex = 13; // 13 is done after 14
 
             }
-            else if (MapSelectCursorIndex == 11 && (x || CompletedLevels[10] == 1))
+            else if (MapSelectCursorIndex == 11 && (startComplete || CompletedLevels[10] == 1))
             {
                 MapSelectCursorIndex = 10; // 10 is done after 11
 
             }
-            else if (MapSelectCursorIndex == 9 && (x || CompletedLevels[10] == 1))
+            else if (MapSelectCursorIndex == 9 && (startComplete || CompletedLevels[10] == 1))
             {
                 MapSelectCursorIndex = 10; // 10 is done after 9
 
             }
-            else if (MapSelectCursorIndex == 8 && (x || CompletedLevels[7] == 1))
+            else if (MapSelectCursorIndex == 8 && (startComplete || CompletedLevels[7] == 1))
             {
                 MapSelectCursorIndex = 7; // 7 is done after 8
 
             }
-            else if (MapSelectCursorIndex == 6 && (x || CompletedLevels[7] == 1))
+            else if (MapSelectCursorIndex == 6 && (startComplete || CompletedLevels[7] == 1))
             {
                 MapSelectCursorIndex = 7; // 7 is done after 6
 
             }
-            else if (MapSelectCursorIndex == 5 && (x || CompletedLevels[3] == 1))
+            else if (MapSelectCursorIndex == 5 && (startComplete || CompletedLevels[3] == 1))
             {
                 MapSelectCursorIndex = 3; // 3 is done after 5
 
@@ -1100,118 +1100,118 @@ namespace PelvaDex
 
         public void GoDown()
         {
-            bool x = CompletedLevels[MapSelectCursorIndex] == 1;
+            bool startComplete = CompletedLevels[MapSelectCursorIndex] == 1;
             // Station 3 only moves down to 5 when 3 itself is complete. Beating 5 alone does not
             // allow the step.
-            if (MapSelectCursorIndex == 3 && x)
+            if (MapSelectCursorIndex == 3 && startComplete)
             {
                 MapSelectCursorIndex = 5;
             }
-            else if (MapSelectCursorIndex == 7 && (x || CompletedLevels[6] == 1))
+            else if (MapSelectCursorIndex == 7 && (startComplete || CompletedLevels[6] == 1))
             {
                 MapSelectCursorIndex = 6; // 7 is done after 6
             }
-            else if (MapSelectCursorIndex == 10 && (x || CompletedLevels[9] == 1))
+            else if (MapSelectCursorIndex == 10 && (startComplete || CompletedLevels[9] == 1))
             {
                 MapSelectCursorIndex = 9; // 10 is done after 9
 
             }
-            else if (MapSelectCursorIndex == 11 && (x || CompletedLevels[16] == 1))
+            else if (MapSelectCursorIndex == 11 && (startComplete || CompletedLevels[16] == 1))
             {
                 MapSelectCursorIndex = 16; // 16 is done after 11
 
             }
-            else if (MapSelectCursorIndex == 13 && (x || CompletedLevels[14] == 1))
+            else if (MapSelectCursorIndex == 13 && (startComplete || CompletedLevels[14] == 1))
             {
                 MapSelectCursorIndex = 14; // 14 is done after 13
 
             }
-            else if (MapSelectCursorIndex == 14 && (x || CompletedLevels[15] == 1))
+            else if (MapSelectCursorIndex == 14 && (startComplete || CompletedLevels[15] == 1))
             {
                 MapSelectCursorIndex = 15; // 15 is done after 14
 
             }
-            else if (MapSelectCursorIndex == 22 && (x || CompletedLevels[23] == 1))
+            else if (MapSelectCursorIndex == 22 && (startComplete || CompletedLevels[23] == 1))
             {
                 MapSelectCursorIndex = 23; // 23 is done after 22
 
             }
-            else if (MapSelectCursorIndex == 23 && (x || CompletedLevels[24] == 1))
+            else if (MapSelectCursorIndex == 23 && (startComplete || CompletedLevels[24] == 1))
             {
                 MapSelectCursorIndex = 24; // 24 is done after 23
 
             }
-            else if (MapSelectCursorIndex == 24 && (x || CompletedLevels[25] == 1))
+            else if (MapSelectCursorIndex == 24 && (startComplete || CompletedLevels[25] == 1))
             {
                 MapSelectCursorIndex = 25; // 25 is done after 24
 
             }
-            else if (MapSelectCursorIndex == 25 && (x || CompletedLevels[26] == 1))
+            else if (MapSelectCursorIndex == 25 && (startComplete || CompletedLevels[26] == 1))
             {
                 MapSelectCursorIndex = 26; // 26 is done after 25
 
             }
-            else if (MapSelectCursorIndex == 29 && (x || CompletedLevels[28] == 1))
+            else if (MapSelectCursorIndex == 29 && (startComplete || CompletedLevels[28] == 1))
             {
                 MapSelectCursorIndex = 28; // 28 is done after 29
 
             }
-            else if (MapSelectCursorIndex == 28 && (x || CompletedLevels[27] == 1))
+            else if (MapSelectCursorIndex == 28 && (startComplete || CompletedLevels[27] == 1))
             {
                 MapSelectCursorIndex = 27; // 27 is done after 28
 
             }
-            else if (MapSelectCursorIndex == 32 && (x || CompletedLevels[36] == 1))
+            else if (MapSelectCursorIndex == 32 && (startComplete || CompletedLevels[36] == 1))
             {
                 MapSelectCursorIndex = 36; // 36 is done after 32
 
             }
-            else if (MapSelectCursorIndex == 34 && (x || CompletedLevels[33] == 1))
+            else if (MapSelectCursorIndex == 34 && (startComplete || CompletedLevels[33] == 1))
             {
                 MapSelectCursorIndex = 33; // 33 is done after 34
 
             }
-            else if (MapSelectCursorIndex == 33 && (x || CompletedLevels[32] == 1))
+            else if (MapSelectCursorIndex == 33 && (startComplete || CompletedLevels[32] == 1))
             {
                 MapSelectCursorIndex = 32; // 32 is done after 33
 
             }
-            else if (MapSelectCursorIndex == 35 && (x || CompletedLevels[36] == 1))
+            else if (MapSelectCursorIndex == 35 && (startComplete || CompletedLevels[36] == 1))
             {
                 MapSelectCursorIndex = 36; // 36 is done after 35
 
             }
-            else if (MapSelectCursorIndex == 36 && (x || CompletedLevels[32] == 1))
+            else if (MapSelectCursorIndex == 36 && (startComplete || CompletedLevels[32] == 1))
             {
                 MapSelectCursorIndex = 32; // 32 is done after 36
 
             }
-            else if (MapSelectCursorIndex == 40 && (x || CompletedLevels[39] == 1))
+            else if (MapSelectCursorIndex == 40 && (startComplete || CompletedLevels[39] == 1))
             {
                 MapSelectCursorIndex = 39; // 39 is done after 40
 
             }
-            else if (MapSelectCursorIndex == 39 && (x || CompletedLevels[38] == 1))
+            else if (MapSelectCursorIndex == 39 && (startComplete || CompletedLevels[38] == 1))
             {
                 MapSelectCursorIndex = 38; // 38 is done after 39
 
             }
-            else if (MapSelectCursorIndex == 38 && (x || CompletedLevels[43] == 1))
+            else if (MapSelectCursorIndex == 38 && (startComplete || CompletedLevels[43] == 1))
             {
                 MapSelectCursorIndex = 43; // 43 is done after 38
 
             }
-            else if (MapSelectCursorIndex == 41 && (x || CompletedLevels[42] == 1))
+            else if (MapSelectCursorIndex == 41 && (startComplete || CompletedLevels[42] == 1))
             {
                 MapSelectCursorIndex = 42; // 42 is done after 41
 
             }
-            else if (MapSelectCursorIndex == 44 && (x || CompletedLevels[45] == 1))
+            else if (MapSelectCursorIndex == 44 && (startComplete || CompletedLevels[45] == 1))
             {
                 MapSelectCursorIndex = 45; // 45 is done after 44
 
             }
-            else if (MapSelectCursorIndex == 49 && (x || CompletedLevels[48] == 1))
+            else if (MapSelectCursorIndex == 49 && (startComplete || CompletedLevels[48] == 1))
             {
                 MapSelectCursorIndex = 48; // 48 is done after 49
 
@@ -1824,10 +1824,10 @@ namespace PelvaDex
 
             if (overlay != null)
             {
-                Vector2 overlayHalfWH = new Vector2(overlay.Width, overlay.Height);
+                Vector2 overlaySize = new Vector2(overlay.Width, overlay.Height);
 
                 // Subtracting half the texture size centres the overlay on the title-safe centre.
-                hudspriteBatch.Draw(overlay, center - (overlayHalfWH / 2), Color.White);
+                hudspriteBatch.Draw(overlay, center - (overlaySize / 2), Color.White);
                 if ((levelIndex >= lastLevelInGame) && level.Player.IsAlive)
                 {
                     // Placed so its bottom edge meets the top of the centred overlay. It is drawn
@@ -1904,122 +1904,122 @@ namespace PelvaDex
                 int startX = ScreenManager.Game.GraphicsDevice.Viewport.TitleSafeArea.X + 10;
                 int startY = ScreenManager.Game.GraphicsDevice.Viewport.TitleSafeArea.Y;
 
-                float screenWidthDiff = (float)ScreenManager.Game.GraphicsDevice.Viewport.TitleSafeArea.Width / this.BackBufferWidth;
-                float screenHeightDiff = (float)ScreenManager.Game.GraphicsDevice.Viewport.TitleSafeArea.Height / this.BackBufferHeight;
+                float widthScale = (float)ScreenManager.Game.GraphicsDevice.Viewport.TitleSafeArea.Width / this.BackBufferWidth;
+                float heightScale = (float)ScreenManager.Game.GraphicsDevice.Viewport.TitleSafeArea.Height / this.BackBufferHeight;
 
                 // Station positions are laid out for 1280x720 and scaled to the back buffer. At
                 // 1920x1080 both ratios are 1.5, so station 2's x of 145 becomes 217. The 50x50
                 // icon size is not scaled.
-                screenWidthDiff = (float)this.BackBufferWidth / PlayerState.Original_Width_1280;
-                screenHeightDiff = (float)this.BackBufferHeight / PlayerState.Original_Height_720;
+                widthScale = (float)this.BackBufferWidth / PlayerState.Original_Width_1280;
+                heightScale = (float)this.BackBufferHeight / PlayerState.Original_Height_720;
 
                 const int xSize = 50;
                 const int ySize = 50;
 
-                int station1x = (int)(60 * screenWidthDiff);
-                int station1y = (int)(50 * screenHeightDiff);
-                int station2x = (int)(145 * screenWidthDiff);
-                int station2y = (int)(90 * screenHeightDiff);
-                int station3x = (int)(240 * screenWidthDiff);
-                int station3y = (int)(50 * screenHeightDiff);
-                int station4x = (int)(360 * screenWidthDiff);
-                int station4y = (int)(60 * screenHeightDiff);
-                int station5x = (int)(470 * screenWidthDiff);
-                int station5y = (int)(50 * screenHeightDiff);
+                int station1x = (int)(60 * widthScale);
+                int station1y = (int)(50 * heightScale);
+                int station2x = (int)(145 * widthScale);
+                int station2y = (int)(90 * heightScale);
+                int station3x = (int)(240 * widthScale);
+                int station3y = (int)(50 * heightScale);
+                int station4x = (int)(360 * widthScale);
+                int station4y = (int)(60 * heightScale);
+                int station5x = (int)(470 * widthScale);
+                int station5y = (int)(50 * heightScale);
 
-                int station6x = (int)(340 * screenWidthDiff);
-                int station6y = (int)(140 * screenHeightDiff);
-                int station7x = (int)(560 * screenWidthDiff);
-                int station7y = (int)(160 * screenHeightDiff);
-                int station8x = (int)(590 * screenWidthDiff);
-                int station8y = (int)(70 * screenHeightDiff);
-                int station9x = (int)(700 * screenWidthDiff);
-                int station9y = (int)(140 * screenHeightDiff);
-                int station10x = (int)(850 * screenWidthDiff);
-                int station10y = (int)(140 * screenHeightDiff);
-                int station11x = (int)(870 * screenWidthDiff);
-                int station11y = (int)(60 * screenHeightDiff);
-                int station12x = (int)(970 * screenWidthDiff);
-                int station12y = (int)(100 * screenHeightDiff);
-                int station13x = (int)(1100 * screenWidthDiff);
-                int station13y = (int)(50 * screenHeightDiff);
-                int station14x = (int)(1180 * screenWidthDiff);
-                int station14y = (int)(70 * screenHeightDiff);
-                int station15x = (int)(1160 * screenWidthDiff);
-                int station15y = (int)(140 * screenHeightDiff);
-                int station16x = (int)(1160 * screenWidthDiff);
-                int station16y = (int)(200 * screenHeightDiff);
+                int station6x = (int)(340 * widthScale);
+                int station6y = (int)(140 * heightScale);
+                int station7x = (int)(560 * widthScale);
+                int station7y = (int)(160 * heightScale);
+                int station8x = (int)(590 * widthScale);
+                int station8y = (int)(70 * heightScale);
+                int station9x = (int)(700 * widthScale);
+                int station9y = (int)(140 * heightScale);
+                int station10x = (int)(850 * widthScale);
+                int station10y = (int)(140 * heightScale);
+                int station11x = (int)(870 * widthScale);
+                int station11y = (int)(60 * heightScale);
+                int station12x = (int)(970 * widthScale);
+                int station12y = (int)(100 * heightScale);
+                int station13x = (int)(1100 * widthScale);
+                int station13y = (int)(50 * heightScale);
+                int station14x = (int)(1180 * widthScale);
+                int station14y = (int)(70 * heightScale);
+                int station15x = (int)(1160 * widthScale);
+                int station15y = (int)(140 * heightScale);
+                int station16x = (int)(1160 * widthScale);
+                int station16y = (int)(200 * heightScale);
 
-                int station17x = (int)(1050 * screenWidthDiff);
-                int station17y = (int)(190 * screenHeightDiff);
-                int station18x = (int)(880 * screenWidthDiff);
-                int station18y = (int)(190 * screenHeightDiff);
-                int station19x = (int)(760 * screenWidthDiff);
-                int station19y = (int)(240 * screenHeightDiff);
-                int station20x = (int)(670 * screenWidthDiff);
-                int station20y = (int)(250 * screenHeightDiff);
-                int station21x = (int)(540 * screenWidthDiff);
-                int station21y = (int)(300 * screenHeightDiff);
-                int station22x = (int)(420 * screenWidthDiff);
-                int station22y = (int)(200 * screenHeightDiff);
-                int station23x = (int)(250 * screenWidthDiff);
-                int station23y = (int)(190 * screenHeightDiff);
-                int station24x = (int)(210 * screenWidthDiff);
-                int station24y = (int)(290 * screenHeightDiff);
-                int station25x = (int)(110 * screenWidthDiff);
-                int station25y = (int)(350 * screenHeightDiff);
-                int station26x = (int)(100 * screenWidthDiff);
-                int station26y = (int)(500 * screenHeightDiff);
-                int station27x = (int)(120 * screenWidthDiff);
-                int station27y = (int)(600 * screenHeightDiff);
-                int station28x = (int)(350 * screenWidthDiff);
-                int station28y = (int)(590 * screenHeightDiff);
-                int station29x = (int)(370 * screenWidthDiff);
-                int station29y = (int)(490 * screenHeightDiff);
-                int station30x = (int)(270 * screenWidthDiff);
-                int station30y = (int)(390 * screenHeightDiff);
-                int station31x = (int)(360 * screenWidthDiff);
-                int station31y = (int)(370 * screenHeightDiff);
+                int station17x = (int)(1050 * widthScale);
+                int station17y = (int)(190 * heightScale);
+                int station18x = (int)(880 * widthScale);
+                int station18y = (int)(190 * heightScale);
+                int station19x = (int)(760 * widthScale);
+                int station19y = (int)(240 * heightScale);
+                int station20x = (int)(670 * widthScale);
+                int station20y = (int)(250 * heightScale);
+                int station21x = (int)(540 * widthScale);
+                int station21y = (int)(300 * heightScale);
+                int station22x = (int)(420 * widthScale);
+                int station22y = (int)(200 * heightScale);
+                int station23x = (int)(250 * widthScale);
+                int station23y = (int)(190 * heightScale);
+                int station24x = (int)(210 * widthScale);
+                int station24y = (int)(290 * heightScale);
+                int station25x = (int)(110 * widthScale);
+                int station25y = (int)(350 * heightScale);
+                int station26x = (int)(100 * widthScale);
+                int station26y = (int)(500 * heightScale);
+                int station27x = (int)(120 * widthScale);
+                int station27y = (int)(600 * heightScale);
+                int station28x = (int)(350 * widthScale);
+                int station28y = (int)(590 * heightScale);
+                int station29x = (int)(370 * widthScale);
+                int station29y = (int)(490 * heightScale);
+                int station30x = (int)(270 * widthScale);
+                int station30y = (int)(390 * heightScale);
+                int station31x = (int)(360 * widthScale);
+                int station31y = (int)(370 * heightScale);
 
-                int station32x = (int)(500 * screenWidthDiff);
-                int station32y = (int)(400 * screenHeightDiff);
-                int station33x = (int)(580 * screenWidthDiff);
-                int station33y = (int)(450 * screenHeightDiff);
-                int station34x = (int)(650 * screenWidthDiff);
-                int station34y = (int)(410 * screenHeightDiff);
-                int station35x = (int)(700 * screenWidthDiff);
-                int station35y = (int)(350 * screenHeightDiff);
-                int station36x = (int)(850 * screenWidthDiff);
-                int station36y = (int)(330 * screenHeightDiff);
-                int station37x = (int)(820 * screenWidthDiff);
-                int station37y = (int)(430 * screenHeightDiff);
-                int station38x = (int)(910 * screenWidthDiff);
-                int station38y = (int)(400 * screenHeightDiff);
-                int station39x = (int)(1040 * screenWidthDiff);
-                int station39y = (int)(450 * screenHeightDiff);
-                int station40x = (int)(1130 * screenWidthDiff);
-                int station40y = (int)(360 * screenHeightDiff);
+                int station32x = (int)(500 * widthScale);
+                int station32y = (int)(400 * heightScale);
+                int station33x = (int)(580 * widthScale);
+                int station33y = (int)(450 * heightScale);
+                int station34x = (int)(650 * widthScale);
+                int station34y = (int)(410 * heightScale);
+                int station35x = (int)(700 * widthScale);
+                int station35y = (int)(350 * heightScale);
+                int station36x = (int)(850 * widthScale);
+                int station36y = (int)(330 * heightScale);
+                int station37x = (int)(820 * widthScale);
+                int station37y = (int)(430 * heightScale);
+                int station38x = (int)(910 * widthScale);
+                int station38y = (int)(400 * heightScale);
+                int station39x = (int)(1040 * widthScale);
+                int station39y = (int)(450 * heightScale);
+                int station40x = (int)(1130 * widthScale);
+                int station40y = (int)(360 * heightScale);
 
-                int station41x = (int)(1180 * screenWidthDiff);
-                int station41y = (int)(310 * screenHeightDiff);
-                int station42x = (int)(1170 * screenWidthDiff);
-                int station42y = (int)(500 * screenHeightDiff);
-                int station43x = (int)(1150 * screenWidthDiff);
-                int station43y = (int)(600 * screenHeightDiff);
-                int station44x = (int)(1020 * screenWidthDiff);
-                int station44y = (int)(570 * screenHeightDiff);
-                int station45x = (int)(850 * screenWidthDiff);
-                int station45y = (int)(560 * screenHeightDiff);
-                int station46x = (int)(790 * screenWidthDiff);
-                int station46y = (int)(630 * screenHeightDiff);
-                int station47x = (int)(700 * screenWidthDiff);
-                int station47y = (int)(620 * screenHeightDiff);
-                int station48x = (int)(580 * screenWidthDiff);
-                int station48y = (int)(560 * screenHeightDiff);
-                int station49x = (int)(500 * screenWidthDiff);
-                int station49y = (int)(600 * screenHeightDiff);
-                int station50x = (int)(500 * screenWidthDiff);
-                int station50y = (int)(500 * screenHeightDiff);
+                int station41x = (int)(1180 * widthScale);
+                int station41y = (int)(310 * heightScale);
+                int station42x = (int)(1170 * widthScale);
+                int station42y = (int)(500 * heightScale);
+                int station43x = (int)(1150 * widthScale);
+                int station43y = (int)(600 * heightScale);
+                int station44x = (int)(1020 * widthScale);
+                int station44y = (int)(570 * heightScale);
+                int station45x = (int)(850 * widthScale);
+                int station45y = (int)(560 * heightScale);
+                int station46x = (int)(790 * widthScale);
+                int station46y = (int)(630 * heightScale);
+                int station47x = (int)(700 * widthScale);
+                int station47y = (int)(620 * heightScale);
+                int station48x = (int)(580 * widthScale);
+                int station48y = (int)(560 * heightScale);
+                int station49x = (int)(500 * widthScale);
+                int station49y = (int)(600 * heightScale);
+                int station50x = (int)(500 * widthScale);
+                int station50y = (int)(500 * heightScale);
 
                 PlayerState.MapCoords[0] = new Rectangle(startX + station1x, startY + station1y, xSize, ySize);
                 PlayerState.MapCoords[1] = new Rectangle(startX + station2x, startY + station2y, xSize, ySize);
@@ -2089,7 +2089,7 @@ namespace PelvaDex
                 int halfTileHeight = locations[0].Height / 2;
                 // Counts every star drawn across all stations. The total is only turned into text
                 // when StarCountStr has been reset to null.
-                int starInt = 0;
+                int starCount = 0;
 
                 // A value of 0 draws a red icon and 1 draws a green one with stars. Any other
                 // value draws nothing for that station.
@@ -2112,17 +2112,17 @@ namespace PelvaDex
                         if (PlayerState.CompletedLevelsNoDeaths[i] == 1)
                         {
                             this.spriteBatch.Draw(PlayerState.star, starLowerLeft, Color.White);
-                            starInt++;
+                            starCount++;
                         }
                         if (PlayerState.CompletedLevels[i] == 1)
                         {
                             this.spriteBatch.Draw(PlayerState.star, starLowerRight, Color.White);
-                            starInt++;
+                            starCount++;
                         }
                         if (PlayerState.CompletedLevelsCoins[i] == 1)
                         {
                             this.spriteBatch.Draw(PlayerState.star, starUpperRight, Color.White);
-                            starInt++;
+                            starCount++;
                         }
                     }
                 }
@@ -2130,7 +2130,7 @@ namespace PelvaDex
                 // the next frame, using the cached string.
                 if (PlayerState.StarCountStr == null)
                 {
-                    PlayerState.StarCountStr = starInt.ToString();
+                    PlayerState.StarCountStr = starCount.ToString();
                 }
                 else
                 {
