@@ -33,7 +33,7 @@ namespace ThatOrangeGuy
         }
 
         /// <summary>
-        /// Update the Brute3man.
+        /// Update the Brute3.
         /// </summary>
         public override void Update(GameTime gameTime)
         {

@@ -87,7 +87,6 @@ namespace ThatOrangeGuy
        /// </summary>
        public override void Draw(GameTime gameTime, SpriteBatch spriteBatch)
        {
-           // Stop running when the game is paused or before turning around.
            if (!IsAlive)
            {
                sprite.PlayAnimation(dieAnimation); 

@@ -613,8 +613,7 @@ namespace ThatOrangeGuy
         {
             // Prevent escaping past the level ends.
             int xTile = (int)playerPosition.X / Tile.Width;
-            // Y - 1 samples the row just above the given point. Feet at Y 128 with 32-pixel tiles
-            // give row 3, not 4.
+            // Y - 1 samples the row just above the given point. Feet at Y 128 give row 1, not 2.
             int yTile = (int)(playerPosition.Y - 1) / Tile.Height;
             if (xTile < 0 || xTile >= Width)
             {

@@ -1670,7 +1670,6 @@ namespace ThatOrangeGuy
         }
         public void ShootProjectile()
         {
-            // Revised bullet firing
             Vector2 bulletPosition = Vector2.Zero;
             Vector2 bulletTarget = GetProjectileTarget();
             bulletPosition = GetBulletPosition();

@@ -44,7 +44,7 @@ namespace ThatOrangeGuy
             IsBeaming = true;
             bulletSpeed = 1.5f;
             isBoss = true;
-            // This sets the bullet colour through the base helper instead of a local tint loop.
+            // This sets the bullet colour through the base helper.
             setBulletTint();
             explodeOnce = true;
             

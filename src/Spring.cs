@@ -5,10 +5,10 @@ namespace ThatOrangeGuy
 {
     class Spring : GameObject
     {
+        Rectangle box;
         /// <summary>
         /// Set while the player overlaps, so the sound plays once for each contact.
         /// </summary>
-        Rectangle box;
         bool didTouch;
 
         public Spring(Level lvl, Texture2D texture)

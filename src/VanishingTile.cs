@@ -2,9 +2,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
 
-/// <summary>
-/// Stores the display information for a single platform tile.
-/// </summary>
 namespace ThatOrangeGuy
 {
     /// <summary>

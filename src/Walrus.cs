@@ -31,7 +31,7 @@ namespace ThatOrangeGuy
             bulletSpeed = 2.5f;
             IsFollower = false;
             TimeBetweenShots = 2000;
-            // Called after bulletSpeed is set, so the tint applies to the boss bullets.
+            // Called after IsBeaming is set, so the boss bullets are tinted green.
             setBulletTint();
             explodeOnce = true;
         }
